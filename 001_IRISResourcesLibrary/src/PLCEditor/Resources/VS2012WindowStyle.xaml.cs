@@ -34,34 +34,42 @@ namespace PLCEditor.Resources
 
         private void OnSizeSouth(object sender, MouseButtonEventArgs e)
         {
+            OnSize(sender, SizingAction.South);
         }
 
         private void OnSizeNorth(object sender, MouseButtonEventArgs e)
         {
+            OnSize(sender, SizingAction.North);
         }
 
         private void OnSizeEast(object sender, MouseButtonEventArgs e)
         {
+            OnSize(sender, SizingAction.East);
         }
 
         private void OnSizeWest(object sender, MouseButtonEventArgs e)
         {
+            OnSize(sender, SizingAction.West);
         }
 
         private void OnSizeNorthWest(object sender, MouseButtonEventArgs e)
         {
+            OnSize(sender, SizingAction.NorthWest);
         }
 
         private void OnSizeNorthEast(object sender, MouseButtonEventArgs e)
         {
+            OnSize(sender, SizingAction.NorthEast);
         }
 
         private void OnSizeSouthEast(object sender, MouseButtonEventArgs e)
         {
+            OnSize(sender, SizingAction.SouthEast);
         }
 
         private void OnSizeSouthWest(object sender, MouseButtonEventArgs e)
         {
+            OnSize(sender, SizingAction.SouthWest);
         }
 
         private void OnSize(object sender, SizingAction action)
