@@ -1,0 +1,101 @@
+using System;
+
+namespace Modbus.Utility
+{
+    /// <summary>
+    /// Разбор и сборка чисел в ответах устройства.
+    /// Регистры Modbus идут старшим байтом вперёд, многорегистровые числа — старшим словом вперёд.
+    /// Формы *Ind читают числа из байтовых блоков функции 65 (записи осциллограмм, сведения о файле,
+    /// длина длинного ответа), где число лежит младшим байтом вперёд.
+    /// </summary>
+    public static class Convert
+    {
+        private static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+        public static ushort GetWord(byte high, byte low)
+        {
+            return (ushort)((high << 8) | low);
+        }
+
+        public static ushort GetWord(byte[] buf, int offset)
+        {
+            return GetWord(buf[offset], buf[offset + 1]);
+        }
+
+        public static ushort GetWordInv(byte[] buf, int offset)
+        {
+            return GetWord(buf[offset + 1], buf[offset]);
+        }
+
+        public static uint GetDWord(byte[] buf, int offset)
+        {
+            return ((uint)GetWord(buf, offset) << 16) | GetWord(buf, offset + 2);
+        }
+
+        public static uint GetDWordInd(byte[] buf, int offset)
+        {
+            return BitConverter.ToUInt32(new[] { buf[offset], buf[offset + 1], buf[offset + 2], buf[offset + 3] }, 0);
+        }
+
+        public static ulong GetDDWord(byte[] buf, int offset)
+        {
+            return ((ulong)GetDWord(buf, offset) << 32) | GetDWord(buf, offset + 4);
+        }
+
+        public static ulong GetDDWordInd(byte[] buf, int offset)
+        {
+            return ((ulong)GetDWordInd(buf, offset + 4) << 32) | GetDWordInd(buf, offset);
+        }
+
+        public static float GetFloat(byte[] buf, int offset)
+        {
+            return BitConverter.Int32BitsToSingle((int)GetDWord(buf, offset));
+        }
+
+        /// <summary>
+        /// Четыре байта числа, старший первым.
+        /// </summary>
+        public static byte[] GetByte(int value)
+        {
+            return new[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value };
+        }
+
+        /// <summary>
+        /// Меняет местами байты каждого регистра: после этого бит i лежит в байте i / 8.
+        /// </summary>
+        public static byte[] GetByteModbus(byte[] buf)
+        {
+            byte[] res = (byte[])buf.Clone();
+            for (int i = 0; i + 1 < res.Length; i += 2)
+            {
+                res[i] = buf[i + 1];
+                res[i + 1] = buf[i];
+            }
+            return res;
+        }
+
+        /// <summary>
+        /// Два регистра числа, старший первым.
+        /// </summary>
+        public static ushort[] GetWords(uint value)
+        {
+            return new[] { (ushort)(value >> 16), (ushort)value };
+        }
+
+        /// <summary>
+        /// Время в миллисекундах от 1970-01-01 (UTC).
+        /// </summary>
+        public static DateTime FromUnixTime(ulong milliseconds)
+        {
+            return UnixEpoch.AddMilliseconds(milliseconds);
+        }
+
+        /// <summary>
+        /// Время в секундах от 1970-01-01 (UTC).
+        /// </summary>
+        public static DateTime FromUnixTimeSec(ulong seconds)
+        {
+            return UnixEpoch.AddSeconds(seconds);
+        }
+    }
+}
