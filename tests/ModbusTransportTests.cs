@@ -130,7 +130,7 @@ namespace Iris.Tests
             Assert.Equal(0x1234, Convert.GetWord(b, 0));
             Assert.Equal(0x1234, Convert.GetWord(0x12, 0x34));
             Assert.Equal(0x3412, Convert.GetWordInv(b, 0));
-            Assert.Equal(0x12345678u, Convert.GetDWord(b, 0));
+            Assert.Equal(0x12345678, Convert.GetDWord(b, 0));
             Assert.Equal(0x78563412u, Convert.GetDWordInd(b, 0));
             Assert.Equal(0x123456789ABCDEF0ul, Convert.GetDDWord(b, 0));
             Assert.Equal(0xF0DEBC9A78563412ul, Convert.GetDDWordInd(b, 0));

@@ -835,7 +835,7 @@ namespace Modbus.MemoryMap
         {
             System.IO.Ports.SerialPort port = null;
 
-            if (modbusTransport.SerialPortActive != null && modbusTransport.SerialPortActive.Type == TransportType.SERIAL)
+            if (modbusTransport.SerialPortActive != null && modbusTransport.SerialPortActive.Type == TransportType.TYPE_SERIAL)
                 port = ((SerialTransport)modbusTransport.SerialPortActive).serialPort;
 
             return port; 

@@ -27,9 +27,17 @@ namespace Modbus.Utility
             return GetWord(buf[offset + 1], buf[offset]);
         }
 
-        public static uint GetDWord(byte[] buf, int offset)
+        public static int GetDWord(byte[] buf, int offset)
         {
-            return ((uint)GetWord(buf, offset) << 16) | GetWord(buf, offset + 2);
+            return (GetWord(buf, offset) << 16) | GetWord(buf, offset + 2);
+        }
+
+        /// <summary>
+        /// Два регистра числа, старший первым.
+        /// </summary>
+        public static ushort[] GetDWord(int value)
+        {
+            return GetWords(value);
         }
 
         public static uint GetDWordInd(byte[] buf, int offset)
@@ -37,9 +45,17 @@ namespace Modbus.Utility
             return BitConverter.ToUInt32(new[] { buf[offset], buf[offset + 1], buf[offset + 2], buf[offset + 3] }, 0);
         }
 
+        /// <summary>
+        /// Два регистра числа с плавающей точкой, старший первым (как читает GetFloat).
+        /// </summary>
+        public static ushort[] GetDWord(float value)
+        {
+            return GetWords(BitConverter.SingleToInt32Bits(value));
+        }
+
         public static ulong GetDDWord(byte[] buf, int offset)
         {
-            return ((ulong)GetDWord(buf, offset) << 32) | GetDWord(buf, offset + 4);
+            return ((ulong)(uint)GetDWord(buf, offset) << 32) | (uint)GetDWord(buf, offset + 4);
         }
 
         public static ulong GetDDWordInd(byte[] buf, int offset)
@@ -49,7 +65,7 @@ namespace Modbus.Utility
 
         public static float GetFloat(byte[] buf, int offset)
         {
-            return BitConverter.Int32BitsToSingle((int)GetDWord(buf, offset));
+            return BitConverter.Int32BitsToSingle(GetDWord(buf, offset));
         }
 
         /// <summary>
@@ -77,7 +93,7 @@ namespace Modbus.Utility
         /// <summary>
         /// Два регистра числа, старший первым.
         /// </summary>
-        public static ushort[] GetWords(uint value)
+        public static ushort[] GetWords(long value)
         {
             return new[] { (ushort)(value >> 16), (ushort)value };
         }

@@ -1,4 +1,3 @@
-using Iris.SystemLayer;
 using System.Runtime.InteropServices.ComTypes;
 
 namespace Modbus.MemoryMap.MemoryMapDevice

@@ -554,8 +554,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
             for (int i = 0; i < mess.Length / 2; i++)
             {
-                if (IvaUst.s_pSETTINGS_0x0311_0x0328[i] < 171)
-                    res[IvaUst.s_pSETTINGS_0x0311_0x0328[i]] = Utility.Convert.GetWord(mess, i * 2);
+                if ((int)IvaUst.s_pSETTINGS_0x0311_0x0328[i] < 171)
+                    res[(int)IvaUst.s_pSETTINGS_0x0311_0x0328[i]] = Utility.Convert.GetWord(mess, i * 2);
             }
             numByte += addr;
 
@@ -569,7 +569,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
             for (int i = 0; i < mess.Length / 2; i++)
             {
-                res[IvaUst.s_pSETTINGS_0x03B0_0x03BA[i]] = Utility.Convert.GetWord(mess, i * 2);
+                res[(int)IvaUst.s_pSETTINGS_0x03B0_0x03BA[i]] = Utility.Convert.GetWord(mess, i * 2);
             }
             numByte += addr;
             return res;
@@ -683,7 +683,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                 UInt16[] woe = new UInt16[nLen];
                 for (var i = 0; i < woe.Length; i++)
                 {
-                    woe[i] = (UInt16)data[IvaUst.s_pSETTINGS_0x0300_0x030E[i]];
+                    woe[i] = (UInt16)data[(int)IvaUst.s_pSETTINGS_0x0300_0x030E[i]];
                 }
                 
                 if (modbusTransport.SendRequest(MB_Functions.MB_WRITE_MULTIPLE_REGISTERS,
@@ -702,7 +702,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                 UInt16[] woe = new UInt16[nLen];
                 for (var i = 0; i < woe.Length; i++)
                 {
-                    woe[i] = (UInt16)data[IvaUst.s_pSETTINGS_0x0300_0x030E[startId + i]];
+                    woe[i] = (UInt16)data[(int)IvaUst.s_pSETTINGS_0x0300_0x030E[startId + i]];
 
                 }
                 
@@ -782,7 +782,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                 UInt16[] woe = new UInt16[nLen];
                 for (var i = 0; i < woe.Length; i++)
                 {
-                    woe[i] = (UInt16)data[IvaUst.s_pSETTINGS_0x0370_0x037F[i]];
+                    woe[i] = (UInt16)data[(int)IvaUst.s_pSETTINGS_0x0370_0x037F[i]];
                 }
 
                 if (modbusTransport.SendRequest(MB_Functions.MB_WRITE_MULTIPLE_REGISTERS,
@@ -978,8 +978,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
             for (int i = 0; i < mess.Length / 2; i++)
             {
-                if (IvaUst.s_pSETTINGS_0x0311_0x0328[i] < 171)
-                    res[IvaUst.s_pSETTINGS_0x0311_0x0328[i]] = Utility.Convert.GetWord(mess, i * 2);
+                if ((int)IvaUst.s_pSETTINGS_0x0311_0x0328[i] < 171)
+                    res[(int)IvaUst.s_pSETTINGS_0x0311_0x0328[i]] = Utility.Convert.GetWord(mess, i * 2);
             }
             numByte += addr;
 
@@ -1018,8 +1018,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
             for (int i = 0; i < mess.Length / 2; i++)
             {
-                if (IvaUst.s_pSETTINGS_0x0311_0x0328[i] < 171)
-                    res[IvaUst.s_pSETTINGS_0x0311_0x0328[i]] = Utility.Convert.GetWord(mess, i * 2);
+                if ((int)IvaUst.s_pSETTINGS_0x0311_0x0328[i] < 171)
+                    res[(int)IvaUst.s_pSETTINGS_0x0311_0x0328[i]] = Utility.Convert.GetWord(mess, i * 2);
             }
             numByte += addr;
 

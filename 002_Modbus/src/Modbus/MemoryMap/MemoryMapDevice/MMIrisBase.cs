@@ -1,4 +1,3 @@
-using GalraRelCore.Models.Protocols.Modbus;
 using IrisTransport;
 using Modbus.ModbusClient.MemoryMapDevice;
 using Modbus.Utility;
@@ -1790,7 +1789,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             int addr = (int)(ADDR_MAXIM + numMaxim * 16 / 2);
             byte[] data = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, (UInt16)addr, 8);
             if (data == null) return null;
-            return new Maximetr(data);
+            return new Maximetr(data, 0);
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using Modbus.ModbusClient.MemoryMapDevice;
 using Modbus.Utility;
+using Convert = Modbus.Utility.Convert;
 using IrisTransport;
 using System;
 using System.Collections.Generic;

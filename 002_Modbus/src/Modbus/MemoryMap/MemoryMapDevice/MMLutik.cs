@@ -1,4 +1,3 @@
-using Modbus.Device;
 using Modbus.ModbusClient.MemoryMapDevice;
 using Modbus.Utility;
 using System;
