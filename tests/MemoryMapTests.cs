@@ -12,7 +12,7 @@ namespace Iris.Tests
     {
         /// <summary>
         /// A stand-in whose every register holds its own address, so a value read tells where it
-        /// came from: a one-register setting at a reads a, a two-register one (a &lt;&lt; 16) | (a + 1).
+        /// came from: a one-register setting at a reads a, a two-register one a | ((a + 1) &lt;&lt; 16).
         /// </summary>
         private static DeviceStub AddressedDevice()
         {
@@ -48,7 +48,7 @@ namespace Iris.Tests
                     // No entry, a block this model does not read, or an id that two blocks read.
                     if (addr == 0 || id.ToString().EndsWith("dummy") || settings[slot] == 0 || shared.Contains(id))
                         continue;
-                    Assert.True(settings[slot] == addr || settings[slot] == ((addr << 16) | (addr + 1)), $"{field.Name} {id} at 0x{addr:X} read 0x{settings[slot]:X}");
+                    Assert.True(settings[slot] == addr || settings[slot] == (addr | ((addr + 1) << 16)), $"{field.Name} {id} at 0x{addr:X} read 0x{settings[slot]:X}");
                     checkedIds++;
                 }
             }
@@ -74,7 +74,7 @@ namespace Iris.Tests
             using var stub = AddressedDevice();
             int[] settings = Map<MMIris>(stub).GetSettingsNew();
             AssertInOwnSlots<IvaIdUst>(typeof(IvaUst), settings, IvaUst.GetAddrSetting);
-            Assert.Equal((0x30F << 16) | 0x310, settings[(int)IvaIdUst.IVA_ID_SET_U1n]);
+            Assert.Equal(0x30F | (0x310 << 16), settings[(int)IvaIdUst.IVA_ID_SET_U1n]);
         }
 
         [Fact]
@@ -110,7 +110,7 @@ namespace Iris.Tests
             foreach (var block in IrisO2Ust.ListBuffersUsts)
             {
                 int addr = IrisO2Ust.GetAddrSetting(block[0]);
-                Assert.Contains(settings[(int)block[0]], new[] { addr, (addr << 16) | (addr + 1) });
+                Assert.Contains(settings[(int)block[0]], new[] { addr, addr | ((addr + 1) << 16) });
             }
             Assert.Equal(Enum.GetValues<IrisO2IdUst>().Length, Enum.GetValues<IrisO2IdUst>().Distinct().Count());
         }
@@ -124,7 +124,7 @@ namespace Iris.Tests
                 foreach (var id in buffer.settings.Where(i => i != IrisNinjaIdUst.NINJA_ID_SET_dummy))
                 {
                     int addr = IrisNinjaUst.GetAddrSetting(id);
-                    Assert.Contains(settings[(int)id], new[] { addr, (addr << 16) | (addr + 1) });
+                    Assert.Contains(settings[(int)id], new[] { addr, addr | ((addr + 1) << 16) });
                 }
         }
 

@@ -126,18 +126,19 @@ namespace Iris.Tests
         [Fact]
         public void Convert_KnownValues()
         {
-            byte[] b = { 0x12, 0x34, 0x56, 0x78, 0x9A, 0xBC, 0xDE, 0xF0, 0x3F, 0x80, 0x00, 0x00 };
+            byte[] b = { 0x12, 0x34, 0x56, 0x78, 0x9A, 0xBC, 0xDE, 0xF0, 0x00, 0x00, 0x3F, 0x80 };
             Assert.Equal(0x1234, Convert.GetWord(b, 0));
             Assert.Equal(0x1234, Convert.GetWord(0x12, 0x34));
             Assert.Equal(0x3412, Convert.GetWordInv(b, 0));
-            Assert.Equal(0x12345678, Convert.GetDWord(b, 0));
+            Assert.Equal(0x56781234, Convert.GetDWord(b, 0));
             Assert.Equal(0x78563412u, Convert.GetDWordInd(b, 0));
-            Assert.Equal(0x123456789ABCDEF0ul, Convert.GetDDWord(b, 0));
+            Assert.Equal(0xDEF09ABC56781234ul, Convert.GetDDWord(b, 0));
             Assert.Equal(0xF0DEBC9A78563412ul, Convert.GetDDWordInd(b, 0));
             Assert.Equal(1.0f, Convert.GetFloat(b, 8));
             Assert.Equal(new byte[] { 0x12, 0x34, 0x56, 0x78 }, Convert.GetByte(0x12345678));
             Assert.Equal(new byte[] { 0x34, 0x12, 0x78, 0x56, 0x9A }, Convert.GetByteModbus(new byte[] { 0x12, 0x34, 0x56, 0x78, 0x9A }));
-            Assert.Equal(new ushort[] { 0x1234, 0x5678 }, Convert.GetWords(0x12345678));
+            Assert.Equal(new ushort[] { 0x5678, 0x1234 }, Convert.GetWords(0x12345678));
+            Assert.Equal(new ushort[] { 0, 0x3F80 }, Convert.GetDWord(1.0f));
             Assert.Equal(new DateTime(2020, 1, 1, 0, 0, 1, 500, DateTimeKind.Utc), Convert.FromUnixTime(1577836801500));
             Assert.Equal(new DateTime(2020, 1, 1, 0, 0, 1, DateTimeKind.Utc), Convert.FromUnixTimeSec(1577836801));
         }

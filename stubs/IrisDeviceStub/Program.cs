@@ -6,8 +6,8 @@
 //   IrisDeviceStub [--tcp PORT] [--serial PATH] [--baud N] [--addr N] [--id N] [--sn N]
 //                  [--base N] [--regs FILE]
 //
-// --id sets the model id at register 0x100 and --sn the serial number at 0x101..0x102 (high word
-// first), both shifted by --base (0 or 0xB000). --regs is a text file of lines
+// --id sets the model id at register 0x100 and --sn the serial number at 0x101..0x102 (low word
+// first, as the device keeps 32-bit values), both shifted by --base (0 or 0xB000). --regs is a text file of lines
 // "ADDR VALUE [VALUE ...]" (decimal or 0x-hex, '#' starts a comment) that fill registers from ADDR
 // on. Numbers may be written in decimal or 0x-hex.
 using System;
@@ -60,8 +60,8 @@ namespace IrisDeviceStub
             if (opts.TryGetValue("sn", out var sn))
             {
                 uint num = (uint)ParseNumber(sn);
-                registers[baseAddr + 0x101] = (ushort)(num >> 16);
-                registers[baseAddr + 0x102] = (ushort)num;
+                registers[baseAddr + 0x101] = (ushort)num;
+                registers[baseAddr + 0x102] = (ushort)(num >> 16);
             }
             if (opts.TryGetValue("regs", out var regs))
                 stub.Device.LoadRegisters(regs);

@@ -15,7 +15,7 @@ namespace Modbus.ModbusClientNS
         public string PortName;
         public int Parity;
         public int StopBit;
-        public uint SerialNum;
+        public int SerialNum;
         public int[] FastSettings;
 
         public DevData(DeviceId deviceId)

@@ -426,7 +426,7 @@ namespace Modbus.ModbusClientNS
                 {//ИРИС_МИ
                     // Reads 0x40 holding registers from 0x100, with 3 attempts; the serial number
                     // is the double word at byte offset 2, after two padding bytes.
-                    byte[] btReg = MemoryMap_.modbusTransport.SendRequestToPort(ref SerialTransport, (UInt32)addrMb, MB_Functions.MB_READ_HOLDING_REGISTERS, 0x100, 0x040, timeoutMs: timeoutMs,attemptsNum:3);
+                    byte[] btReg = MemoryMap_.modbusTransport.SendRequestToPort(ref SerialTransport, (UInt32)addrMb, MB_Functions.MB_READ_HOLDING_REGISTERS, 0x100, 0x040, timeWaitResponse_ms: timeoutMs, CountTry: 3);
 
                     if (btReg == null)
                     {
@@ -454,7 +454,7 @@ namespace Modbus.ModbusClientNS
                 } //retVal
                 else if (retVal == (uint)MemoryMapId.MB_ID_NINJA)
                 {//ИРИС_О
-                    byte[] btReg = MemoryMap_.modbusTransport.SendRequestToPort(ref SerialTransport, (UInt32)addrMb, MB_Functions.MB_READ_HOLDING_REGISTERS, 0x100, 0x040, timeoutMs: timeoutMs, attemptsNum: 3);
+                    byte[] btReg = MemoryMap_.modbusTransport.SendRequestToPort(ref SerialTransport, (UInt32)addrMb, MB_Functions.MB_READ_HOLDING_REGISTERS, 0x100, 0x040, timeWaitResponse_ms: timeoutMs, CountTry: 3);
 
                     if (btReg == null)
                     {
@@ -480,7 +480,7 @@ namespace Modbus.ModbusClientNS
                 }
                 else if (retVal == (uint)MemoryMapId.MB_ID_IRIS_DIN)
                 {//ИРИС-DIN
-                    byte[] btReg = MemoryMap_.modbusTransport.SendRequestToPort(ref SerialTransport, (UInt32)addrMb, MB_Functions.MB_READ_HOLDING_REGISTERS, 0x100, 0x040, timeoutMs: timeoutMs, attemptsNum: 3);
+                    byte[] btReg = MemoryMap_.modbusTransport.SendRequestToPort(ref SerialTransport, (UInt32)addrMb, MB_Functions.MB_READ_HOLDING_REGISTERS, 0x100, 0x040, timeWaitResponse_ms: timeoutMs, CountTry: 3);
 
                     if (btReg == null)
                     {
@@ -504,7 +504,7 @@ namespace Modbus.ModbusClientNS
                 }
                 else if (retVal == (uint)MemoryMapId.MB_ID_IRIS120)
                 {//ИРИС-120
-                    byte[] btReg = MemoryMap_.modbusTransport.SendRequestToPort(ref SerialTransport, (UInt32)addrMb, MB_Functions.MB_READ_HOLDING_REGISTERS, 0x100, 0x040, timeoutMs: timeoutMs, attemptsNum: 3);
+                    byte[] btReg = MemoryMap_.modbusTransport.SendRequestToPort(ref SerialTransport, (UInt32)addrMb, MB_Functions.MB_READ_HOLDING_REGISTERS, 0x100, 0x040, timeWaitResponse_ms: timeoutMs, CountTry: 3);
 
                     if (btReg == null)
                     {
@@ -528,7 +528,7 @@ namespace Modbus.ModbusClientNS
                 }
                 else if (retVal == (uint)MemoryMapId.MB_ID_IRIS_BASE)
                 {//ИРИС-96
-                    byte[] btReg = MemoryMap_.modbusTransport.SendRequestToPort(ref SerialTransport, (UInt32)addrMb, MB_Functions.MB_READ_HOLDING_REGISTERS, 0x100, 0x040, timeoutMs: timeoutMs, attemptsNum: 3);
+                    byte[] btReg = MemoryMap_.modbusTransport.SendRequestToPort(ref SerialTransport, (UInt32)addrMb, MB_Functions.MB_READ_HOLDING_REGISTERS, 0x100, 0x040, timeWaitResponse_ms: timeoutMs, CountTry: 3);
 
                     if (btReg == null)
                     {
@@ -552,7 +552,7 @@ namespace Modbus.ModbusClientNS
                 }
                 else if (retVal == (uint)MemoryMapId.MB_ID_IRIS_O2)
                 {//ИРИС-О2              
-                    byte[] btReg = MemoryMap_.modbusTransport.SendRequestToPort(ref SerialTransport, (UInt32)addrMb, MB_Functions.MB_READ_HOLDING_REGISTERS, 0x100, 0x040, timeoutMs: timeoutMs, attemptsNum: 3);
+                    byte[] btReg = MemoryMap_.modbusTransport.SendRequestToPort(ref SerialTransport, (UInt32)addrMb, MB_Functions.MB_READ_HOLDING_REGISTERS, 0x100, 0x040, timeWaitResponse_ms: timeoutMs, CountTry: 3);
 
                     if (btReg == null)
                     {
@@ -578,7 +578,7 @@ namespace Modbus.ModbusClientNS
                 }
                 else if (retVal == (uint)MemoryMapId.MB_ID_IRIS_SOPT)
                 {//ИРИС-СОПТ              
-                    byte[] btReg = MemoryMap_.modbusTransport.SendRequestToPort(ref SerialTransport, (UInt32)addrMb, MB_Functions.MB_READ_HOLDING_REGISTERS, 0x100, 0x040, timeoutMs: timeoutMs, attemptsNum: 3);
+                    byte[] btReg = MemoryMap_.modbusTransport.SendRequestToPort(ref SerialTransport, (UInt32)addrMb, MB_Functions.MB_READ_HOLDING_REGISTERS, 0x100, 0x040, timeWaitResponse_ms: timeoutMs, CountTry: 3);
 
                     if (btReg == null)
                     {

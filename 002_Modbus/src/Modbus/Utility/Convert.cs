@@ -4,7 +4,9 @@ namespace Modbus.Utility
 {
     /// <summary>
     /// Разбор и сборка чисел в ответах устройства.
-    /// Регистры Modbus идут старшим байтом вперёд, многорегистровые числа — старшим словом вперёд.
+    /// Регистры Modbus идут старшим байтом вперёд, многорегистровые числа — младшим словом вперёд
+    /// (первый регистр — младшая половина, как у float в GetAOSAdc; уставка в один регистр
+    /// поэтому пишется первым словом из GetDWord).
     /// Формы *Ind читают числа из байтовых блоков функции 65 (записи осциллограмм, сведения о файле,
     /// длина длинного ответа), где число лежит младшим байтом вперёд.
     /// </summary>
@@ -29,11 +31,11 @@ namespace Modbus.Utility
 
         public static int GetDWord(byte[] buf, int offset)
         {
-            return (GetWord(buf, offset) << 16) | GetWord(buf, offset + 2);
+            return GetWord(buf, offset) | (GetWord(buf, offset + 2) << 16);
         }
 
         /// <summary>
-        /// Два регистра числа, старший первым.
+        /// Два регистра числа, младший первым.
         /// </summary>
         public static ushort[] GetDWord(int value)
         {
@@ -46,7 +48,7 @@ namespace Modbus.Utility
         }
 
         /// <summary>
-        /// Два регистра числа с плавающей точкой, старший первым (как читает GetFloat).
+        /// Два регистра числа с плавающей точкой, младший первым (как читает GetFloat).
         /// </summary>
         public static ushort[] GetDWord(float value)
         {
@@ -55,7 +57,7 @@ namespace Modbus.Utility
 
         public static ulong GetDDWord(byte[] buf, int offset)
         {
-            return ((ulong)(uint)GetDWord(buf, offset) << 32) | (uint)GetDWord(buf, offset + 4);
+            return (uint)GetDWord(buf, offset) | ((ulong)(uint)GetDWord(buf, offset + 4) << 32);
         }
 
         public static ulong GetDDWordInd(byte[] buf, int offset)
@@ -91,11 +93,11 @@ namespace Modbus.Utility
         }
 
         /// <summary>
-        /// Два регистра числа, старший первым.
+        /// Два регистра числа, младший первым.
         /// </summary>
         public static ushort[] GetWords(long value)
         {
-            return new[] { (ushort)(value >> 16), (ushort)value };
+            return new[] { (ushort)value, (ushort)(value >> 16) };
         }
 
         /// <summary>
