@@ -78,6 +78,7 @@ namespace Iris.Tests
             socat?.WaitForExit();
             if (dir != null)
                 Directory.Delete(dir, true);
+            dir = null;
         }
     }
 }

@@ -13,6 +13,7 @@ namespace IrisDeviceStub
     {
         private readonly Device device;
         private readonly TcpListener listener;
+        private readonly List<TcpClient> clients = new List<TcpClient>();
 
         public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
 
@@ -26,6 +27,8 @@ namespace IrisDeviceStub
         public void Stop()
         {
             listener.Stop();
+            lock (clients)
+                clients.ForEach(c => c.Close());
         }
 
         public void Run()
@@ -37,10 +40,12 @@ namespace IrisDeviceStub
                 {
                     client = listener.AcceptTcpClient();
                 }
-                catch (SocketException)
+                catch (Exception e) when (e is SocketException || e is InvalidOperationException)
                 {
                     return; // stopped
                 }
+                lock (clients)
+                    clients.Add(client);
                 new Thread(() => Serve(client)) { IsBackground = true }.Start();
             }
         }
@@ -49,10 +54,10 @@ namespace IrisDeviceStub
         {
             using (client)
             {
-                var stream = client.GetStream();
                 var header = new byte[6];
                 try
                 {
+                    var stream = client.GetStream();
                     while (ReadAll(stream, header))
                     {
                         var pdu = new byte[(header[4] << 8) | header[5]];
@@ -69,7 +74,7 @@ namespace IrisDeviceStub
                         stream.Write(frame, 0, frame.Length);
                     }
                 }
-                catch (IOException) { }
+                catch (Exception e) when (e is IOException || e is ObjectDisposedException) { }
             }
         }
 

@@ -79,10 +79,12 @@ namespace Modbus.Utility
         }
 
         /// <summary>
-        /// Меняет местами байты каждого регистра: после этого бит i лежит в байте i / 8.
+        /// Меняет местами байты каждого регистра: после этого бит i лежит в байте i / 8. Без ответа (null) — null.
         /// </summary>
         public static byte[] GetByteModbus(byte[] buf)
         {
+            if (buf == null)
+                return null;
             byte[] res = (byte[])buf.Clone();
             for (int i = 0; i + 1 < res.Length; i += 2)
             {
