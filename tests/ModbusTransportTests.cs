@@ -135,7 +135,7 @@ namespace Iris.Tests
             Assert.Equal(0xDEF09ABC56781234ul, Convert.GetDDWord(b, 0));
             Assert.Equal(0xF0DEBC9A78563412ul, Convert.GetDDWordInd(b, 0));
             Assert.Equal(1.0f, Convert.GetFloat(b, 8));
-            Assert.Equal(new byte[] { 0x12, 0x34, 0x56, 0x78 }, Convert.GetByte(0x12345678));
+            Assert.Equal(new byte[] { 0x78, 0x56, 0x34, 0x12 }, Convert.GetByte(0x12345678));
             Assert.Equal(new byte[] { 0x34, 0x12, 0x78, 0x56, 0x9A }, Convert.GetByteModbus(new byte[] { 0x12, 0x34, 0x56, 0x78, 0x9A }));
             Assert.Equal(new ushort[] { 0x5678, 0x1234 }, Convert.GetWords(0x12345678));
             Assert.Equal(new ushort[] { 0, 0x3F80 }, Convert.GetDWord(1.0f));

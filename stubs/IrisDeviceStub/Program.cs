@@ -4,15 +4,18 @@
 // the request and the stand-in's own state.
 //
 //   IrisDeviceStub [--tcp PORT] [--serial PATH] [--baud N] [--addr N] [--id N] [--sn N]
-//                  [--base N] [--regs FILE]
+//                  [--base N] [--regs FILE] [--files DIR]
 //
 // --id sets the model id at register 0x100 and --sn the serial number at 0x101..0x102 (low word
 // first, as the device keeps 32-bit values), both shifted by --base (0 or 0xB000). --regs is a text file of lines
 // "ADDR VALUE [VALUE ...]" (decimal or 0x-hex, '#' starts a comment) that fill registers from ADDR
-// on. Numbers may be written in decimal or 0x-hex.
+// on. Numbers may be written in decimal or 0x-hex. --files is the folder of the device's file
+// store: user function 65 opens, reads and writes its files, takes its oscillograms from OSC/N.osc
+// (N: the oscillogram's number) and applies the project uploaded to PRJ/project.bin.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Threading;
 
 namespace IrisDeviceStub
@@ -24,7 +27,7 @@ namespace IrisDeviceStub
             var stub = Start(args);
             if (stub == null)
             {
-                Console.Error.WriteLine("usage: IrisDeviceStub [--tcp PORT] [--serial PATH] [--baud N] [--addr N] [--id N] [--sn N] [--base N] [--regs FILE]");
+                Console.Error.WriteLine("usage: IrisDeviceStub [--tcp PORT] [--serial PATH] [--baud N] [--addr N] [--id N] [--sn N] [--base N] [--regs FILE] [--files DIR]");
                 return 2;
             }
             if (stub.Tcp != null)
@@ -65,6 +68,8 @@ namespace IrisDeviceStub
             }
             if (opts.TryGetValue("regs", out var regs))
                 stub.Device.LoadRegisters(regs);
+            if (opts.TryGetValue("files", out var files))
+                stub.Device.Files = Path.GetFullPath(files);
 
             if (opts.TryGetValue("tcp", out var port))
             {

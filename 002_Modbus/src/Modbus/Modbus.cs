@@ -505,9 +505,9 @@ namespace Modbus
                                     }
                                     else
                                     {
-                                        result = new byte[244];
-
                                         uint size_data = (uint)Utility.Convert.GetDWordInd(rx, 6);
+
+                                        result = new byte[244];
 
 
                                         //адаптация
