@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 namespace Modbus.MemoryMap.MemoryMapDevice
 {
+	using Modbus = global::Modbus;
 	public class MMIrisNinja : MMIris
 	{
 		private const int MAX_BP_AOS_COUNT = 3;
@@ -140,11 +141,11 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 				}
 				if (settings[(int)array[j]].byteSize == 4)
 				{
-					array2[j] = global::Modbus.Utility.Convert.GetDWord(array3, num2 * 2);
+					array2[j] = Modbus.Utility.Convert.GetDWord(array3, num2 * 2);
 					num2 += 2;
 					continue;
 				}
-				array2[j] = global::Modbus.Utility.Convert.GetWord(array3[num2 * 2], array3[num2 * 2 + 1]);
+				array2[j] = Modbus.Utility.Convert.GetWord(array3[num2 * 2], array3[num2 * 2 + 1]);
 				num2++;
 			}
 			return array2;
@@ -197,12 +198,12 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 						}
 						else if (settings[(int)array[j]].byteSize == 4)
 						{
-							array2[j] = global::Modbus.Utility.Convert.GetDWord(array3, num5 * 2);
+							array2[j] = Modbus.Utility.Convert.GetDWord(array3, num5 * 2);
 							num5 += 2;
 						}
 						else
 						{
-							array2[j] = global::Modbus.Utility.Convert.GetWord(array3[num5 * 2], array3[num5 * 2 + 1]);
+							array2[j] = Modbus.Utility.Convert.GetWord(array3[num5 * 2], array3[num5 * 2 + 1]);
 							num5++;
 						}
 					}
@@ -229,12 +230,12 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 				}
 				else if (settings[(int)array[k]].byteSize == 4)
 				{
-					array2[k] = global::Modbus.Utility.Convert.GetDWord(array4, num6 * 2);
+					array2[k] = Modbus.Utility.Convert.GetDWord(array4, num6 * 2);
 					num6 += 2;
 				}
 				else
 				{
-					array2[k] = global::Modbus.Utility.Convert.GetWord(array4[num6 * 2], array4[num6 * 2 + 1]);
+					array2[k] = Modbus.Utility.Convert.GetWord(array4[num6 * 2], array4[num6 * 2 + 1]);
 					num6++;
 				}
 			}
@@ -254,11 +255,11 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 			}
 			if (setting.byteSize == 4)
 			{
-				return global::Modbus.Utility.Convert.GetDWord(array, 0);
+				return Modbus.Utility.Convert.GetDWord(array, 0);
 			}
 			if (setting.byteSize == 2)
 			{
-				return global::Modbus.Utility.Convert.GetWord(array, 0);
+				return Modbus.Utility.Convert.GetWord(array, 0);
 			}
 			return num;
 		}
@@ -275,11 +276,11 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 			}
 			if (setting.byteSize == 4)
 			{
-				return global::Modbus.Utility.Convert.GetDWord(array, 0);
+				return Modbus.Utility.Convert.GetDWord(array, 0);
 			}
 			if (setting.byteSize == 2)
 			{
-				return (int)global::Modbus.Utility.Convert.GetWord(array, 0);
+				return (int)Modbus.Utility.Convert.GetWord(array, 0);
 			}
 			return num;
 		}
@@ -287,7 +288,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 		public override bool SetUst(int idUstt, int val)
 		{
 			IrisNinjaIdUst idUst = (IrisNinjaIdUst)idUstt;
-			ushort[] value = global::Modbus.Utility.Convert.GetDWord(val);
+			ushort[] value = Modbus.Utility.Convert.GetDWord(val);
 			ushort addrSetting = IrisNinjaUst.GetAddrSetting(idUst);
 			int num = (int)IrisNinjaUst.GetSetting(idUstt).byteSize / 2;
 			byte[] array = modbusTransport.SendRequest(MB_Functions.MB_WRITE_MULTIPLE_REGISTERS, addrSetting, num, value);
@@ -309,12 +310,12 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 			// The bytes of each pair are passed in swapped order to build the six name registers.
 			ushort[] value = new ushort[6]
 			{
-				global::Modbus.Utility.Convert.GetWord(array[1], array[0]),
-				global::Modbus.Utility.Convert.GetWord(array[3], array[2]),
-				global::Modbus.Utility.Convert.GetWord(array[5], array[4]),
-				global::Modbus.Utility.Convert.GetWord(array[7], array[6]),
-				global::Modbus.Utility.Convert.GetWord(array[9], array[8]),
-				global::Modbus.Utility.Convert.GetWord(array[11], array[10])
+				Modbus.Utility.Convert.GetWord(array[1], array[0]),
+				Modbus.Utility.Convert.GetWord(array[3], array[2]),
+				Modbus.Utility.Convert.GetWord(array[5], array[4]),
+				Modbus.Utility.Convert.GetWord(array[7], array[6]),
+				Modbus.Utility.Convert.GetWord(array[9], array[8]),
+				Modbus.Utility.Convert.GetWord(array[11], array[10])
 			};
 			ushort addrSetting = IrisNinjaUst.GetAddrSetting(IrisNinjaIdUst.NINJA_ID_SET_btname0);
 			byte[] array2 = modbusTransport.SendRequest(MB_Functions.MB_WRITE_MULTIPLE_REGISTERS, addrSetting, value.Length, value);
@@ -343,7 +344,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 					{
 						if (IrisNinjaUst.GetSetting(idUsts[i]).byteSize == 4)
 						{
-							ushort[] words = global::Modbus.Utility.Convert.GetWords(data[(int)idUsts[i]]);
+							ushort[] words = Modbus.Utility.Convert.GetWords(data[(int)idUsts[i]]);
 							list.Add(words[0]);
 							num++;
 							list.Add(words[1]);
@@ -386,7 +387,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 			}
 			for (int i = 0; i < 13; i++)
 			{
-				array[i] = global::Modbus.Utility.Convert.GetFloat(array2, i * 4);
+				array[i] = Modbus.Utility.Convert.GetFloat(array2, i * 4);
 			}
 			return array;
 		}
@@ -402,7 +403,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 				return null;
 			}
 			// Byte order is rearranged before bit i is taken from byte i/8, bit i%8.
-			array2 = global::Modbus.Utility.Convert.GetByteModbus(array2);
+			array2 = Modbus.Utility.Convert.GetByteModbus(array2);
 			for (int i = 0; i < 4; i++)
 			{
 				int num2 = i / 8;
@@ -422,7 +423,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 			{
 				return null;
 			}
-			array2 = global::Modbus.Utility.Convert.GetByteModbus(array2);
+			array2 = Modbus.Utility.Convert.GetByteModbus(array2);
 			for (int i = 0; i < num; i++)
 			{
 				int num3 = i / 8;
@@ -457,8 +458,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 			{
 				ushort num2 = (ushort)(idxBaseOscil + num);
 				ushort num3 = (count - num) / 10 < 0 ? ((ushort)(count % 10)) : ((ushort)10);
-				byte[] value = global::Modbus.Utility.Convert.GetByte(num2);
-				byte[] value2 = global::Modbus.Utility.Convert.GetByte(num3);
+				byte[] value = Modbus.Utility.Convert.GetByte(num2);
+				byte[] value2 = Modbus.Utility.Convert.GetByte(num3);
 				byte[] data = new byte[4]
 				{
 					value[0],
@@ -497,7 +498,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 			{
 				return -1;
 			}
-			return global::Modbus.Utility.Convert.GetWord(array, 0);
+			return Modbus.Utility.Convert.GetWord(array, 0);
 		}
 
 		public override void SetDo(int numDo, bool val)
@@ -543,7 +544,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 			{
 				return 0;
 			}
-			return global::Modbus.Utility.Convert.GetWord(array, 0);
+			return Modbus.Utility.Convert.GetWord(array, 0);
 		}
 
 		public override bool GetTypeRukzakAuto(ref int rukzType)
@@ -554,7 +555,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 			{
 				return false;
 			}
-			rukzType = global::Modbus.Utility.Convert.GetWord(array, 0);
+			rukzType = Modbus.Utility.Convert.GetWord(array, 0);
 			return true;
 		}
 
@@ -579,7 +580,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 			}
 			for (int i = 0; i < array2.Length / 2; i++)
 			{
-				array[i] = global::Modbus.Utility.Convert.GetWord(array2, i * 2);
+				array[i] = Modbus.Utility.Convert.GetWord(array2, i * 2);
 			}
 			return array;
 		}
@@ -594,7 +595,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 			{
 				return -1;
 			}
-			return global::Modbus.Utility.Convert.GetWord(array, 0);
+			return Modbus.Utility.Convert.GetWord(array, 0);
 		}
 
 		public override int GetAosTypeSetting(int idx)
@@ -605,7 +606,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 			{
 				return -1;
 			}
-			return global::Modbus.Utility.Convert.GetWord(array, 0);
+			return Modbus.Utility.Convert.GetWord(array, 0);
 		}
 
 		public override bool SetAosTypeBind(int idx, int value)
@@ -638,7 +639,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 			}
 			for (int i = 0; i < array2.Length / 2; i++)
 			{
-				array[i] = global::Modbus.Utility.Convert.GetWord(array2, i * 2);
+				array[i] = Modbus.Utility.Convert.GetWord(array2, i * 2);
 			}
 			return array;
 		}
@@ -647,7 +648,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 		{
 			ushort startAddress = 592;
 			byte[] array = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, startAddress, 2);
-			return global::Modbus.Utility.Convert.GetDWord(array, 0);
+			return Modbus.Utility.Convert.GetDWord(array, 0);
 		}
 
 		public override bool ApplyUsts()
@@ -738,32 +739,32 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 				return null;
 			}
 			MMBaseDevice.EthBpInfo ethBpInfo = new MMBaseDevice.EthBpInfo();
-			int num3 = global::Modbus.Utility.Convert.GetWord(array, 0);
+			int num3 = Modbus.Utility.Convert.GetWord(array, 0);
 			// The version word packs 5, 5 and 6 bits. For example, 0x0843 gives 1.1.3.
 			ethBpInfo.Version[0] = (num3 & 0xF800) >> 11;
 			ethBpInfo.Version[1] = (num3 & 0x7C0) >> 6;
 			ethBpInfo.Version[2] = (num3 & 0x3F);
-			ethBpInfo.VersionRev = global::Modbus.Utility.Convert.GetWord(array, 2);
-			ethBpInfo.Slot = global::Modbus.Utility.Convert.GetWord(array, 4);
-			ethBpInfo.DiagWord = global::Modbus.Utility.Convert.GetWord(array, 6);
-			ethBpInfo.isLinkUp[0] = (global::Modbus.Utility.Convert.GetWord(array, 8) != 0);
-			uint wordInv = global::Modbus.Utility.Convert.GetWordInv(array, 10);
-			uint wordInv2 = global::Modbus.Utility.Convert.GetWordInv(array, 12);
-			uint wordInv3 = global::Modbus.Utility.Convert.GetWordInv(array, 14);
+			ethBpInfo.VersionRev = Modbus.Utility.Convert.GetWord(array, 2);
+			ethBpInfo.Slot = Modbus.Utility.Convert.GetWord(array, 4);
+			ethBpInfo.DiagWord = Modbus.Utility.Convert.GetWord(array, 6);
+			ethBpInfo.isLinkUp[0] = (Modbus.Utility.Convert.GetWord(array, 8) != 0);
+			uint wordInv = Modbus.Utility.Convert.GetWordInv(array, 10);
+			uint wordInv2 = Modbus.Utility.Convert.GetWordInv(array, 12);
+			uint wordInv3 = Modbus.Utility.Convert.GetWordInv(array, 14);
 			// The MAC is built from three words with the lowest first, making 48 bits.
 			ethBpInfo.mac[0] = (ulong)(wordInv | (wordInv2 << 16) | ((long)wordInv3 << 32));
-			int wordInv4 = (int)global::Modbus.Utility.Convert.GetWordInv(array, 16);
-			int wordInv5 = (int)global::Modbus.Utility.Convert.GetWordInv(array, 18);
+			int wordInv4 = (int)Modbus.Utility.Convert.GetWordInv(array, 16);
+			int wordInv5 = (int)Modbus.Utility.Convert.GetWordInv(array, 18);
 			// The address words are combined with the low word first. Mask and gateway follow the
 			// same layout.
 			ethBpInfo.ip[0] = (wordInv4 | (wordInv5 << 16));
-			int wordInv6 = (int)global::Modbus.Utility.Convert.GetWordInv(array, 20);
-			int wordInv7 = (int)global::Modbus.Utility.Convert.GetWordInv(array, 22);
+			int wordInv6 = (int)Modbus.Utility.Convert.GetWordInv(array, 20);
+			int wordInv7 = (int)Modbus.Utility.Convert.GetWordInv(array, 22);
 			ethBpInfo.mask[0] = (wordInv6 | (wordInv7 << 16));
-			int wordInv8 = (int)global::Modbus.Utility.Convert.GetWordInv(array, 24);
-			int wordInv9 = (int)global::Modbus.Utility.Convert.GetWordInv(array, 26);
+			int wordInv8 = (int)Modbus.Utility.Convert.GetWordInv(array, 24);
+			int wordInv9 = (int)Modbus.Utility.Convert.GetWordInv(array, 26);
 			ethBpInfo.gw[0] = (wordInv8 | (wordInv9 << 16));
-			ethBpInfo.SerialNum = global::Modbus.Utility.Convert.GetWord(array, 28);
+			ethBpInfo.SerialNum = Modbus.Utility.Convert.GetWord(array, 28);
 			return ethBpInfo;
 		}
 	}
