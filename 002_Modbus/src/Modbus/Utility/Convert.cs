@@ -44,7 +44,7 @@ namespace Modbus.Utility
 
         public static uint GetDWordInd(byte[] buf, int offset)
         {
-            return BitConverter.ToUInt32(new[] { buf[offset], buf[offset + 1], buf[offset + 2], buf[offset + 3] }, 0);
+            return BitConverter.ToUInt32(buf, offset);
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace Modbus.Utility
 
         public static ulong GetDDWordInd(byte[] buf, int offset)
         {
-            return ((ulong)GetDWordInd(buf, offset + 4) << 32) | GetDWordInd(buf, offset);
+            return BitConverter.ToUInt64(buf, offset);
         }
 
         public static float GetFloat(byte[] buf, int offset)
