@@ -180,6 +180,28 @@ namespace Iris.Tests
         }
 
         [Fact]
+        public void MapOfIrisSopt_SetsSeveralTriggerFlags()
+        {
+            using var stub = Device(false, 0x23);
+            var client = new ModbusClient();
+            Assert.True(client.CheckDevice(stub.ClientPort, 1, 115200));
+            client.SetHandlePort(stub.ClientPort, 1, 115200);
+            var map = client.GetMemMap();
+            bool[] edit = { true, true, true, true, false, false };
+            bool[] val = { true, false, true, false, false, false };
+            bool[] expected = { true, false, true, false, true, true };
+
+            // Flags 4 and 5 and a bit outside the six are set; the one mask register is changed
+            // in place and the next register is left alone.
+            stub.Registers[900] = stub.Registers[896] = 0x8030;
+            map.SetPoFlags(edit, val);
+            map.SetOscPoFlags(edit, val);
+            Assert.Equal(expected, map.GetFlagPO());
+            Assert.Equal(expected, map.GetFlagOscPO());
+            Assert.Equal(new ushort[] { 0x8035, 897, 898, 899, 0x8035, 901 }, stub.Registers.Skip(896).Take(6));
+        }
+
+        [Fact]
         public void Lutik_ReadsAndWritesTheDevice()
         {
             using var stub = Device(false, 0);

@@ -1363,8 +1363,7 @@ public class MMIrisSopt : MMBaseDevice
         byte[] mask = GetMaskFlagPO();
         if (mask == null)
             return;
-        // GetDWord needs 4 bytes, but the mask read returns one register.
-        int maskRegs = Utility.Convert.GetDWord(mask, 0);
+        int maskRegs = Utility.Convert.GetWord(mask, 0);
         for (int j = 0; j < 6; j++)
         {
             if (maskEdit[j])
@@ -1380,7 +1379,7 @@ public class MMIrisSopt : MMBaseDevice
             }    
         }
         
-        ushort[] data = Utility.Convert.GetWords((uint)maskRegs);
+        ushort[] data = { (ushort)maskRegs };
         modbusTransport.SendRequest(
             MB_Functions.MB_WRITE_MULTIPLE_REGISTERS, (ushort)addr, data.Length, data);
     }
@@ -1405,7 +1404,7 @@ public class MMIrisSopt : MMBaseDevice
         byte[] mask = GetMaskFlagOscPO();
         if (mask == null)
             return;
-        int maskRegs = Utility.Convert.GetDWord(mask, 0);
+        int maskRegs = Utility.Convert.GetWord(mask, 0);
         for (int j = 0; j < 6; j++)
         {
             if (maskEdit[j])
@@ -1421,7 +1420,7 @@ public class MMIrisSopt : MMBaseDevice
             }    
         }
         
-        ushort[] data = Utility.Convert.GetWords((uint)maskRegs);
+        ushort[] data = { (ushort)maskRegs };
         modbusTransport.SendRequest(
             MB_Functions.MB_WRITE_MULTIPLE_REGISTERS, (ushort)addr, data.Length, data);
     }
