@@ -30,6 +30,17 @@ namespace Iris.Tests
             return stub;
         }
 
+        /// <summary>
+        /// The map that ModbusClient picks for the stand-in, with its port open.
+        /// </summary>
+        private static MMBaseDevice OpenMap(DeviceStub stub)
+        {
+            var client = new ModbusClient();
+            Assert.True(client.CheckDevice(stub.ClientPort, 1, 115200));
+            client.SetHandlePort(stub.ClientPort, 1, 115200);
+            return client.GetMemMap();
+        }
+
         private static void SetFloat(DeviceStub stub, int addr, float value)
         {
             int bits = BitConverter.SingleToInt32Bits(value);
@@ -112,10 +123,7 @@ namespace Iris.Tests
         public void MapOfIris120_ReadsAndWritesTheDevice()
         {
             using var stub = Device(false, 0x1D);
-            var client = new ModbusClient();
-            Assert.True(client.CheckDevice(stub.ClientPort, 1, 115200));
-            client.SetHandlePort(stub.ClientPort, 1, 115200);
-            var map = client.GetMemMap();
+            var map = OpenMap(stub);
 
             // Measured values.
             SetFloat(stub, 1792 + 2 * 3, 220.5f);
@@ -183,10 +191,7 @@ namespace Iris.Tests
         public void MapOfIrisSopt_SetsSeveralTriggerFlags()
         {
             using var stub = Device(false, 0x23);
-            var client = new ModbusClient();
-            Assert.True(client.CheckDevice(stub.ClientPort, 1, 115200));
-            client.SetHandlePort(stub.ClientPort, 1, 115200);
-            var map = client.GetMemMap();
+            var map = OpenMap(stub);
             bool[] edit = { true, true, true, true, false, false };
             bool[] val = { true, false, true, false, false, false };
             bool[] expected = { true, false, true, false, true, true };
