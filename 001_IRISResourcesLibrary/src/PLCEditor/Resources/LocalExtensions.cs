@@ -32,13 +32,13 @@ namespace PLCEditor.Resources
             // Для полноэкранного режима включим регулировку размеров
             Window parent = (templateFrameworkElement as FrameworkElement).TemplatedParent as Window;
            
-            // Caps a borderless window at the primary screen's maximised size, even when it sits
-            // on another monitor.
-            parent.MaxWidth = SystemParameters.MaximizedPrimaryScreenWidth;
-            parent.MaxHeight = SystemParameters.MaximizedPrimaryScreenHeight;
-            
             if (parent != null)
             {
+                // Caps a borderless window at the primary screen's maximised size, even when it sits
+                // on another monitor.
+                parent.MaxWidth = SystemParameters.MaximizedPrimaryScreenWidth;
+                parent.MaxHeight = SystemParameters.MaximizedPrimaryScreenHeight;
+
                 action.Invoke(parent);
             }
         }

@@ -93,7 +93,7 @@ namespace PLCEditor.Resources
             sender.ForWindowFromTemplate((Window w) =>
             {
                 // Opens the window's system menu.
-                SendMessage(w.GetWindowHandle(), WM_SYSCOMMAND, (IntPtr)SC_KEYMENU, (IntPtr)123);
+                SendMessage(w.GetWindowHandle(), WM_SYSCOMMAND, (IntPtr)SC_KEYMENU, (IntPtr)' ');
             });
         }
 
@@ -101,7 +101,7 @@ namespace PLCEditor.Resources
         {
             sender.ForWindowFromTemplate((Window w) =>
             {
-                SendMessage(w.GetWindowHandle(), WM_SYSCOMMAND, (IntPtr)SC_KEYMENU, (IntPtr)123);
+                SendMessage(w.GetWindowHandle(), WM_SYSCOMMAND, (IntPtr)SC_KEYMENU, (IntPtr)' ');
             });
         }
 
