@@ -523,7 +523,7 @@ namespace Modbus
                                             byte[] offs = Utility.Convert.GetByte(offset);
                                             System.Buffer.BlockCopy(offs, 0, tx_data, 0, offs.Length);
                                             tx_data[4] = (byte)(((size_data - offset) < 210) ? (size_data - offset) : (210));
-                                            byte[] responce = SendRequestToPort_fun65WithOutMutex(ref SerialPortActive_, AddrMb, MB_Functions.MB_USER_FUNCTION_65, 241, 5, tx_data);
+                                            byte[] responce = SendRequestToPort_fun65WithOutMutex(ref SerialPortActive_, addrMb, MB_Functions.MB_USER_FUNCTION_65, 241, 5, tx_data);
 
                                             if ((responce == null) || (responce.Length <= 4)) return null;
                                             offset += responce.Length - 4;
@@ -535,7 +535,7 @@ namespace Modbus
 
 
                                         //завершить
-                                        SendRequestToPort_fun65WithOutMutex(ref SerialPortActive_, AddrMb, MB_Functions.MB_USER_FUNCTION_65, 241, 0, null);
+                                        SendRequestToPort_fun65WithOutMutex(ref SerialPortActive_, addrMb, MB_Functions.MB_USER_FUNCTION_65, 241, 0, null);
                                         return cat.ToArray();
                                     }
                                     break;
@@ -694,13 +694,14 @@ namespace Modbus
         ushort addrMM, int count, byte[] val = null, int timeWaitResponse_ms = 1000, int CountTry = 3)
         {
             MutexIOMb_.WaitOne();
-
-            byte[] result = SendRequestToPort_fun65WithOutMutex(ref serial, addrMb, mB_Functions, addrMM, count, val, timeWaitResponse_ms, CountTry);
-
-
-            MutexIOMb_.Set();
-
-            return result;
+            try
+            {
+                return SendRequestToPort_fun65WithOutMutex(ref serial, addrMb, mB_Functions, addrMM, count, val, timeWaitResponse_ms, CountTry);
+            }
+            finally
+            {
+                MutexIOMb_.Set();
+            }
         }
 
 

@@ -1179,9 +1179,9 @@ namespace Modbus.MemoryMap
             if (modbusTransport.SerialPortActive.IsConnected())
             {
                 byte[] re = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, (ushort)ADDR_ID_DEVICE, 1);
-                // A null reply throws here; unlike the static GetId, this overload has no
-                // fallback.
-                i = Convert.GetWord(re[0], re[1]);
+                // A null reply leaves 0.
+                if (re != null)
+                    i = Convert.GetWord(re[0], re[1]);
             }
 
             return (ushort)i;

@@ -87,6 +87,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             (UInt16)MMBaseDevice.ADDR_ID_DEVICE,
             1);
 
+            if (mess == null)
+                return 0;
             return Utility.Convert.GetWord(mess[0], mess[1]);
         }
 
@@ -102,6 +104,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                 (UInt16)(ADDR_ID_DEVICE + 1),
                 2);
 
+            if (mess == null)
+                return 0;
             return Utility.Convert.GetDWord(mess, 0);
         }
 
@@ -132,9 +136,9 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         }
 
         /// <summary>
-        /// Register 261 packs major, revision and branch into its first two bytes as 5 + 4 + 6
+        /// Register 261 packs major, revision and branch into its first two bytes as 5 + 5 + 6
         /// bits, and the next word is a further revision number. Example: bytes 0x29, 0x85 give 5
-        /// from the top five bits, rev ((0x29&lt;&lt;1)|(0x85&gt;&gt;6))&amp;0x0F = 4, and
+        /// from the top five bits, rev ((0x29&lt;&lt;2)|(0x85&gt;&gt;6))&amp;0x1F = 6, and
         /// 0x85&amp;0x3F = 5.
         /// </summary>
         public override String GetVersionPO()
@@ -148,7 +152,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             if (mess != null && mess.Length >= 6)
             {
                 int ver = mess[numByte] >> 3;
-                int rev = ((mess[numByte] << 1) | (mess[numByte + 1] >> 6)) & 0x0F;
+                int rev = ((mess[numByte] << 2) | (mess[numByte + 1] >> 6)) & 0x1F;
                 int brf = mess[numByte + 1] & 0x3F;
                 int rev_kx = Utility.Convert.GetWord(mess[2], mess[3]);
                 version = ver.ToString() + "." + rev.ToString() + "." + brf.ToString() + "." + rev_kx.ToString();
@@ -1555,22 +1559,22 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         }
 
         /// <summary>
-        /// Writes a one-hot word to register 900, which clears every other flag in that word; numDo
-        /// must be below 16.
+        /// Writes a one-hot word to the register that holds the flag (900, or 901 for numDo 16 and
+        /// up), which clears every other flag in that word.
         /// </summary>
         public override void SetPoFlag(int numDo, bool val)
         {
             int addr = 900;
             double lenF = Math.Floor((double)(numDo / 16));
-            UInt16[] buf = new UInt16[(UInt32)(lenF == 0 ? 1 : lenF)];
+            UInt16[] buf = new UInt16[1];
             for (int i = 0; i < buf.Length; i++)
             {
                 buf[i] = 0;
             }
             if (val)
-                buf[numDo / 16] = (UInt16)(1 << (numDo % 16));
+                buf[0] = (UInt16)(1 << (numDo % 16));
             modbusTransport.SendRequest(MB_Functions.MB_WRITE_SINGLE_REGISTER,
-                   (UInt16)addr,
+                   (UInt16)(addr + lenF),
                    buf.Length,
                    buf);
         }
@@ -1608,21 +1612,21 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         }
 
         /// <summary>
-        /// Same one-hot write as SetPoFlag on register 896.
+        /// Same one-hot write as SetPoFlag from register 896.
         /// </summary>
         public override void SetOscPoFlag(int numDo, bool val)
         {
             int addr = 896;
             double lenF = Math.Floor((double)(numDo / 16));
-            UInt16[] buf = new UInt16[(UInt32)(lenF == 0 ? 1 : lenF)];
+            UInt16[] buf = new UInt16[1];
             for (int i = 0; i < buf.Length; i++)
             {
                 buf[i] = 0;
             }
             if (val)
-                buf[numDo / 16] = (UInt16)(1 << (numDo % 16));
+                buf[0] = (UInt16)(1 << (numDo % 16));
             modbusTransport.SendRequest(MB_Functions.MB_WRITE_SINGLE_REGISTER,
-                   (UInt16)addr,
+                   (UInt16)(addr + lenF),
                    buf.Length,
                    buf);
         }
@@ -2559,9 +2563,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             while (count > numOscill)
             {
                 UInt16 numStart = (UInt16)(idxBaseOscil + numOscill);
-                // The division is never negative, so every request asks for 10 records even when
-                // fewer remain.
-                UInt16 numEnd = (UInt16)(((count - numOscill) / 10) < 0 ? count % 10 : 10);
+                // Fewer than 10 remaining records are asked for as they are.
+                UInt16 numEnd = (UInt16)(((count - numOscill) / 10) == 0 ? count - numOscill : 10);
 
                 byte[] numS = Utility.Convert.GetByte(numStart);
                 byte[] numE = Utility.Convert.GetByte(numEnd);
@@ -2575,7 +2578,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                       adr,
                       lenMess.Length,
                       lenMess, 1000, 2);
-                if ((data == null) || (data.Length == 0))
+                if ((data == null) || (data.Length < 21))
                     return null;
 
                 try

@@ -99,7 +99,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             if (res != null && res.Length >= 6)
             {
                 int v1 = res[addr] >> 3;
-                int v2 = ((res[addr] << 1 | res[addr + 1] >> 6) & 0x0f);
+                int v2 = ((res[addr] << 2 | res[addr + 1] >> 6) & 0x1f);
                 int v3 = (res[addr + 1] & 0x3f);
                 int v4 = Convert.GetWord(res[2], res[3]); ;
                 ver = v1.ToString() + "." + v2.ToString() + "." + v3.ToString() + "." + v4.ToString();
@@ -1689,14 +1689,13 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         public override void SetPoFlag(int numDo, bool val)
         {
             int addrUst = 900;
-            // Only one register is written; numDo at 16 or above indexes past this array and
-            // throws.
+            // Only the register that holds the flag is written: flags 16 and up are in the next one.
             double opi = Math.Floor((double)(numDo / 16));
-            ushort[] regVal = new ushort[opi == 0 ? 1 : (int)opi];
+            ushort[] regVal = new ushort[1];
 
             if (val)
-                regVal[numDo / 16] = (ushort)(1 << (numDo % 16));
-            modbusTransport.SendRequest(MB_Functions.MB_WRITE_SINGLE_REGISTER, (ushort)addrUst, regVal.Length, regVal);
+                regVal[0] = (ushort)(1 << (numDo % 16));
+            modbusTransport.SendRequest(MB_Functions.MB_WRITE_SINGLE_REGISTER, (ushort)(addrUst + opi), regVal.Length, regVal);
         }
 
         /// <summary>
@@ -1737,11 +1736,11 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         {
             int addrUst = 896;
             double opi = Math.Floor((double)(numDo / 16));
-            ushort[] regVal = new ushort[opi == 0 ? 1 : (int)opi];
+            ushort[] regVal = new ushort[1];
 
             if (val)
-                regVal[numDo / 16] = (ushort)(1 << (numDo % 16));
-            modbusTransport.SendRequest(MB_Functions.MB_WRITE_SINGLE_REGISTER, (ushort)addrUst, regVal.Length, regVal);
+                regVal[0] = (ushort)(1 << (numDo % 16));
+            modbusTransport.SendRequest(MB_Functions.MB_WRITE_SINGLE_REGISTER, (ushort)(addrUst + opi), regVal.Length, regVal);
         }
 
         /// <summary>
@@ -2727,9 +2726,9 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                 while (count > readCount)
                 {
                     ushort idxOscill = (ushort)(idxBaseOscil + readCount);
-                    // The division is never negative, so requests are always for five records;
-                    // each record is 21 bytes.
-                    ushort countReq = (ushort)((count - readCount) / 5 < 0 ? count % 5 : 5);
+                    // Fewer than five remaining records are asked for as they are; each record is
+                    // 21 bytes.
+                    ushort countReq = (ushort)((count - readCount) / 5 == 0 ? count - readCount : 5);
                     byte[] idxBytes = Convert.GetByte(idxOscill);
                     byte[] countBytes = Convert.GetByte(countReq);
                     byte[] data = new byte[4];
@@ -2746,7 +2745,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                         2);
                     // The pause gives the device time between consecutive list requests.
                     System.Threading.Thread.Sleep(300);
-                    if (res == null || res.Length == 0)
+                    if (res == null || res.Length < 21)
                         return null;
 
                     try
@@ -2764,7 +2763,9 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                 }
             }
             catch (Exception)
-            { }
+            {
+                return null;
+            }
 
             return listOscill;
         }

@@ -117,6 +117,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             byte[] ret = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS,
                                                   (ushort)MMBaseDevice.ADDR_ID_DEVICE,
                                                   1);
+            if (ret == null) return 0;
             return Utility.Convert.GetWord(ret[0], ret[1]);
         }
 
@@ -129,6 +130,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             byte[] ret = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS,
                                                   (ushort)(MMBaseDevice.ADDR_ID_DEVICE + 1),
                                                   2);
+            if (ret == null) return 0;
             return Utility.Convert.GetDWord(ret, 0);
         }
 
@@ -166,8 +168,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             string sRet = "";
             int iPos = 0;
             // Word 0x105 packs three fields and word 0x106 holds the fourth. v1 is the top 5 bits
-            // of byte 0, v2 is 4 bits taken across the byte boundary, and v3 is the low 6 bits of
-            // byte 1. For example, bytes 0x0A 0x45 give v1 = 1, v2 = (0x14 | 0x01) & 0x0F = 5, v3
+            // of byte 0, v2 is 5 bits taken across the byte boundary, and v3 is the low 6 bits of
+            // byte 1. For example, bytes 0x0A 0x45 give v1 = 1, v2 = (0x28 | 0x01) & 0x1F = 9, v3
             // = 5.
             byte[] data = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, 0x105, 3);
             // Three registers are requested, but only the first two words are decoded. A shorter
@@ -175,7 +177,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             if (data != null && data.Length >= 3 * 2)
             {
                 int v1 = data[iPos] >> 3;
-                int v2 = ((data[iPos] << 1) | (data[iPos + 1] >> 6)) & 0x0f;
+                int v2 = ((data[iPos] << 2) | (data[iPos + 1] >> 6)) & 0x1f;
                 int v3 = data[iPos + 1] & 0x3f;
 
                 int v4 = Utility.Convert.GetWord(data[2], data[3]);
@@ -1683,17 +1685,16 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         public override void SetPoFlag(int numDo, bool val)
         {
             int addr = 0x384;
-            // Bits 0 to 15 go in one register, since floor(numDo / 16) is raised to at least 1.
-            // The value is sent as one single-register write to 0x384. Only set bits are sent, and
-            // false sends 0.
+            // The value is sent as one single-register write to the register that holds the flag:
+            // 0x384 for flags 0 to 15, 0x385 for 16 and up. Only set bits are sent, and false
+            // sends 0.
             int lng = (int)Math.Floor(numDo / 16.0);
-            lng = lng == 0 ? 1 : lng;
-            UInt16[] data = new UInt16[lng];
+            UInt16[] data = new UInt16[1];
             if (val)
             {
-                data[numDo / 16] = (UInt16)(0x1 << (numDo % 16));
+                data[0] = (UInt16)(0x1 << (numDo % 16));
             }
-            modbusTransport.SendRequest(MB_Functions.MB_WRITE_SINGLE_REGISTER, (UInt16)addr, data.Length, data);
+            modbusTransport.SendRequest(MB_Functions.MB_WRITE_SINGLE_REGISTER, (UInt16)(addr + lng), data.Length, data);
         }
         /// <summary>
         /// Записать состояние ухудшений мaска редактирования, значения индикации
@@ -1735,15 +1736,14 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         public override void SetOscPoFlag(int numDo, bool val)
         {
             int addr = 0x380;
-            // This works the same way as SetPoFlag but writes to 0x380.
+            // This works the same way as SetPoFlag but writes from 0x380.
             int lng = (int)Math.Floor(numDo / 16.0);
-            lng = lng == 0 ? 1 : lng;
-            UInt16[] data = new UInt16[lng];
+            UInt16[] data = new UInt16[1];
             if (val)
             {
-                data[numDo / 16] = (UInt16)(0x1 << (numDo % 16));
+                data[0] = (UInt16)(0x1 << (numDo % 16));
             }
-            modbusTransport.SendRequest(MB_Functions.MB_WRITE_SINGLE_REGISTER, (UInt16)addr, data.Length, data);
+            modbusTransport.SendRequest(MB_Functions.MB_WRITE_SINGLE_REGISTER, (UInt16)(addr + lng), data.Length, data);
         }
         /// <summary>
         /// Записать состояние защит ОСЦ маска редактирования, значения индикации
@@ -2776,7 +2776,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
 
                     ushort addrBaseT = (ushort)(idxBaseOscil + readOscCount);
-                    ushort countReqT = ((count - readOscCount) / 5) < 0 ? (ushort)(count - readOscCount) : (ushort)5;
+                    ushort countReqT = ((count - readOscCount) / 5) == 0 ? (ushort)(count - readOscCount) : (ushort)5;
 
                     var addrBaseTByte = Utility.Convert.GetByte(addrBaseT);
                     var countReqTByte = Utility.Convert.GetByte(countReqT);
@@ -2797,9 +2797,9 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                     // There is a 300 ms pause after each request before the next one.
                     Thread.Sleep(300);
 
-                    // An empty reply returns null and discards the records already collected.
-                    // Other exceptions in the outer block return the partial list instead.
-                    if (tmpData == null || tmpData.Length == 0) return null;
+                    // A reply without a whole record returns null and discards the records already
+                    // collected, and so does an exception in the outer block.
+                    if (tmpData == null || tmpData.Length < 21) return null;
                     try
                     {
                         for (int i = 0; i < tmpData.Length / 21; i++)
@@ -2816,6 +2816,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             }
             catch (Exception)
             {
+                return null;
             }
 
             return oscillList;

@@ -457,7 +457,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 			while (count > num)
 			{
 				ushort num2 = (ushort)(idxBaseOscil + num);
-				ushort num3 = (count - num) / 10 < 0 ? ((ushort)(count % 10)) : ((ushort)10);
+				ushort num3 = (count - num) / 10 == 0 ? ((ushort)(count - num)) : ((ushort)10);
 				byte[] value = Modbus.Utility.Convert.GetByte(num2);
 				byte[] value2 = Modbus.Utility.Convert.GetByte(num3);
 				byte[] data = new byte[4]
@@ -468,7 +468,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 					value2[1]
 				};
 				byte[] array = modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65, funcNum, data.Length, data);
-				if (array == null || array.Length == 0)
+				if (array == null || array.Length < 21)
 				{
 					return null;
 				}
@@ -503,7 +503,6 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
 		public override void SetDo(int numDo, bool val)
 		{
-			val = true;
 			int num = 305;
 			double num2 = Math.Ceiling((double)(numDo + 1) / 16.0);
 			ushort[] array = new ushort[(int)((num2 == 0.0) ? 1.0 : num2)];

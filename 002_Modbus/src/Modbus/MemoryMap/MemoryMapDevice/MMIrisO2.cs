@@ -359,7 +359,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             while (count > k)
             {
                 ushort idx = (ushort)(idxBaseOscil + k);
-                ushort oscCount = (ushort)(((count - k) / infosCountForTransaction) < 0 ? count % infosCountForTransaction : infosCountForTransaction);
+                ushort oscCount = (ushort)(((count - k) / infosCountForTransaction) == 0 ? count - k : infosCountForTransaction);
                 byte[] tempArr = Convert.GetByte(idx);
                 byte[] tempArr1 = Convert.GetByte(oscCount);
                 byte[] Value = new byte[4];
@@ -370,7 +370,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                 byte[] data = modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65, OscillSaveInfo, Value.Length, Value, 1000, 2);
 
                 // Если полученная информация пустая
-                if (data == null || data.Length == 0)
+                if (data == null || data.Length < 21)
                     return null;
 
                 else
@@ -408,7 +408,6 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public override void SetDo(int numDo, bool val)
         {
-            val = true;
             // принимает 3 дискрета (DOs) и информацию о кнопках
             int addrMb = 0x0131;
             // This is the number of registers needed to hold bit numDo. For example, numDo 2 gives

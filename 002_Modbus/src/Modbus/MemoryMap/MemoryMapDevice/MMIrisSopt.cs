@@ -100,10 +100,10 @@ public class MMIrisSopt : MMBaseDevice
             MB_Functions.MB_READ_HOLDING_REGISTERS, 261, 3, null);
         if (resp != null && resp.Length >= 6)
         {
-            // The first register packs the version as 5/4/6 bits. Example: bytes 0x08,0x45 give
+            // The first register packs the version as 5/5/6 bits. Example: bytes 0x08,0x45 give
             // 1.1.5. The second register is the revision.
             int resV = resp[addr] >> 3;
-            int resR = (resp[addr] << 1 | (resp[addr + 1] >> 6)) & 0xf;
+            int resR = (resp[addr] << 2 | (resp[addr + 1] >> 6)) & 0x1f;
             int resP = resp[addr + 1] & 0x3f;
             int resRS = Convert.GetWord(resp[2], resp[3]);
             ver = resV.ToString() + "." + resR.ToString() + "." + resP.ToString() + "." + resRS.ToString();
@@ -2166,9 +2166,9 @@ public class MMIrisSopt : MMBaseDevice
             while (count > cnt)
             {
                 var cntIdx = (ushort)(idxBaseOscil + cnt);
-                // The division is never negative, so every request asks for 5 records; the loop
-                // ends on the count of records received.
-                var asd = ((count - cnt) / 5) < 0 ? (ushort)(count % 5) : (ushort)5;
+                // Fewer than 5 remaining records are asked for as they are; the loop ends on the
+                // count of records received.
+                var asd = ((count - cnt) / 5) == 0 ? (ushort)(count - cnt) : (ushort)5;
 
                 var idxOsc = Utility.Convert.GetByte(cntIdx);
                 var cntOsc = Utility.Convert.GetByte(asd);
@@ -2184,7 +2184,7 @@ public class MMIrisSopt : MMBaseDevice
                 // There is a pause of 300 ms between list requests, and one empty reply discards
                 // the whole list.
                 Thread.Sleep(300);
-                if (resp == null || (resp.Length == 0))
+                if (resp == null || (resp.Length < 21))
                 {
                     return null;
                 }
@@ -2207,6 +2207,7 @@ public class MMIrisSopt : MMBaseDevice
         }
         catch (Exception)
         {
+            return null;
         }
 
         return oscillInfomations;

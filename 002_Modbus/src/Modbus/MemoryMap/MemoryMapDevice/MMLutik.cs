@@ -53,6 +53,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         public override UInt16 GetId()
         {
             byte[] resp = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, ADDR_ID_DEVICE, 1);
+            if (resp == null)
+                return 0;
             return Convert.GetWord(resp[0], resp[1]);
         }
 
