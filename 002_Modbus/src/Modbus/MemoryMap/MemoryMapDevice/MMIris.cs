@@ -467,7 +467,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             int[] res = new int[171];
 
             // 0x0300 - 0x030E
-            LoadSettings(IvaUst.s_pSETTINGS_0x0300_0x030E, ref res, 1);
+            if (!LoadSettings(IvaUst.s_pSETTINGS_0x0300_0x030E, ref res, 1)) return null;
 
             // 0x030F - 0x0310 Пароль
             byte[] mess = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS,
@@ -477,15 +477,14 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                 return null;
             res[16] = Utility.Convert.GetDWord(mess, 0);
 
-            // LoadSettings' result is not checked, so a failed range read leaves those slots at 0
-            // while the method still returns an array.
-            LoadSettings(IvaUst.s_pSETTINGS_0x0311_0x0328, ref res, 1);
-            LoadSettings(IvaUst.s_pSETTINGS_0x0311_0x03281, ref res, 1);
-            LoadSettings(IvaUst.s_pSETTINGS_0x0311_0x03282, ref res, 1);
-            LoadSettings(IvaUst.s_pSETTINGS_0x0330_0x0338, ref res, 1);
-            LoadSettings(IvaUst.s_pSETTINGS_0x0330_0x03381, ref res, 1);
-            LoadSettings(IvaUst.s_pSETTINGS_0x033C_0x0344, ref res, 1);
-            LoadSettings(IvaUst.s_pSETTINGS_0x0345_0x034D, ref res, 1);
+            // A failed range read gives null, as a failed direct read does.
+            if (!LoadSettings(IvaUst.s_pSETTINGS_0x0311_0x0328, ref res, 1)) return null;
+            if (!LoadSettings(IvaUst.s_pSETTINGS_0x0311_0x03281, ref res, 1)) return null;
+            if (!LoadSettings(IvaUst.s_pSETTINGS_0x0311_0x03282, ref res, 1)) return null;
+            if (!LoadSettings(IvaUst.s_pSETTINGS_0x0330_0x0338, ref res, 1)) return null;
+            if (!LoadSettings(IvaUst.s_pSETTINGS_0x0330_0x03381, ref res, 1)) return null;
+            if (!LoadSettings(IvaUst.s_pSETTINGS_0x033C_0x0344, ref res, 1)) return null;
+            if (!LoadSettings(IvaUst.s_pSETTINGS_0x0345_0x034D, ref res, 1)) return null;
 
             // 0x0355 - 0x0356
             mess = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS,
@@ -495,9 +494,9 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                 return null;
             res[121] = Utility.Convert.GetDWord(mess, 0);
 
-            LoadSettings(IvaUst.s_pSETTINGS_0x0357_, ref res, 1);
-            LoadSettings(IvaUst.s_pSETTINGS_0x0360_0x0366, ref res, 1);
-            LoadSettings(IvaUst.s_pSETTINGS_0x0370_0x037F, ref res, 1);
+            if (!LoadSettings(IvaUst.s_pSETTINGS_0x0357_, ref res, 1)) return null;
+            if (!LoadSettings(IvaUst.s_pSETTINGS_0x0360_0x0366, ref res, 1)) return null;
+            if (!LoadSettings(IvaUst.s_pSETTINGS_0x0370_0x037F, ref res, 1)) return null;
 
             // 0x0380 - 0x0381
             mess = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS,
@@ -515,11 +514,11 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                 return null;
             res[66] = Utility.Convert.GetDWord(mess, 0);
 
-            LoadSettings(IvaUst.s_pSETTINGS_0x0390_0x039D, ref res, 1);
-            LoadSettings(IvaUst.s_pSETTINGS_0x03A0_0x03A31, ref res, 1);
-            LoadSettings(IvaUst.s_pSETTINGS_0x03A0_0x03A32, ref res, 1);
-            LoadSettings(IvaUst.s_pSETTINGS_0x03B0_0x03BA, ref res, 1);
-            LoadSettings(IvaUst.s_pSETTINGS_0x03D0_0x03D4, ref res, 1);
+            if (!LoadSettings(IvaUst.s_pSETTINGS_0x0390_0x039D, ref res, 1)) return null;
+            if (!LoadSettings(IvaUst.s_pSETTINGS_0x03A0_0x03A31, ref res, 1)) return null;
+            if (!LoadSettings(IvaUst.s_pSETTINGS_0x03A0_0x03A32, ref res, 1)) return null;
+            if (!LoadSettings(IvaUst.s_pSETTINGS_0x03B0_0x03BA, ref res, 1)) return null;
+            if (!LoadSettings(IvaUst.s_pSETTINGS_0x03D0_0x03D4, ref res, 1)) return null;
 
             return res;
         }
@@ -588,6 +587,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             // Adds the values from the newer firmware range to the base settings; these are read
             // as 32-bit values.
             int[] res = GetSettings();
+            if (res == null)
+                return null;
             // Вибродатчик
             LoadSettings(IvaUst.s_pSETTINGS_NewPo, ref res, 2);
             return res;
@@ -618,6 +619,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         {
             // Adds two 32-bit ranges used by firmware revision 1064 to the base settings.
             int[] res = GetSettings();
+            if (res == null)
+                return null;
             LoadSettings(IvaUst.s_pSETTINGS_NewPoRev1064, ref res, 2);
             LoadSettings(IvaUst.s_pSETTINGS_NewPoRev1064_1, ref res, 2);
             return res;
@@ -1886,9 +1889,10 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             byte[] mess = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS,
                    (UInt16)(addr),
                    (Int32)(Math.Ceiling(((double)COUNT_BOS) / 16)));
+            if (mess == null)
+                return null;
 
-            // The response is not checked for null here, so a failed read throws; bits are taken
-            // from raw bytes without reordering.
+            // Bits are taken from raw bytes without reordering.
             for (int i = 0; i < COUNT_BOS; ++i)
             {
                 int nByte = i / 8;
@@ -1908,6 +1912,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             byte[] mess = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS,
                    (UInt16)(addr),
                    (Int32)(Math.Ceiling(((double)COUNT_DIODS) / 16)));
+            if (mess == null)
+                return null;
 
             for (int i = 0; i < COUNT_DIODS; ++i)
             {
@@ -1928,6 +1934,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             byte[] mess = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS,
                    (UInt16)(addr),
                    (Int32)(Math.Ceiling(((double)COUNT_BIS) / 16)));
+            if (mess == null)
+                return null;
 
             for (int i = 0; i < COUNT_BIS; ++i)
             {
@@ -1953,7 +1961,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         /// <summary>
         /// Each channel block is LengthOneData registers from StartAddrAosData; only the first 20
-        /// bytes are decoded, and the response is not checked for null.
+        /// bytes are decoded, and a failed read gives null.
         /// </summary>
         public override AdcChanelsData GetAdcChanelData(int numAos)
         {
@@ -1965,6 +1973,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             byte[] mess = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS,
                    (UInt16)(addr),
                    step);
+            if (mess == null)
+                return null;
 
             res.constVal = Utility.Convert.GetFloat(mess, 0);
             Garmonica gar = new Garmonica();

@@ -494,7 +494,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             int[] res = new int[476];
 
             //общая конфигурация
-            LoadSettings(Iris120Ust.s_pSETTINGS_0x0300_0x030E, ref res);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_0x0300_0x030E, ref res)) return null;
 
             //IP-адрес ESP32
             byte[] buf = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS,
@@ -505,19 +505,19 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             // instead of through a group table.
             res[16] = Convert.GetDWord(buf, 0);
 
-            LoadSettings(Iris120Ust.s_pSETTINGS_0x0311_0x0328, ref res);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_0x0311_0x0328, ref res)) return null;
 
             //IP адрес шлюза
-            LoadSettings(Iris120Ust.s_pSETTINGS_0x0311_0x03281, ref res);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_0x0311_0x03281, ref res)) return null;
 
             //маска подсети
-            LoadSettings(Iris120Ust.s_pSETTINGS_0x0311_0x03282, ref res);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_0x0311_0x03282, ref res)) return null;
 
             //особенная конфигурация
-            LoadSettings(Iris120Ust.s_pSETTINGS_0x0330_0x0338, ref res);
-            LoadSettings(Iris120Ust.s_pSETTINGS_0x0330_0x03381, ref res);
-            LoadSettings(Iris120Ust.s_pSETTINGS_0x033C_0x0344, ref res);
-            LoadSettings(Iris120Ust.s_pSETTINGS_0x0345_0x034D, ref res);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_0x0330_0x0338, ref res)) return null;
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_0x0330_0x03381, ref res)) return null;
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_0x033C_0x0344, ref res)) return null;
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_0x0345_0x034D, ref res)) return null;
 
             //IP DNS
             buf = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS,
@@ -526,42 +526,42 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                 return null;
             res[128] = Convert.GetDWord(buf, 0);
 
-            LoadSettings(Iris120Ust.s_pSETTINGS_0x0357_, ref res);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_0x0357_, ref res)) return null;
 
             //Настройка уровней отображения уставок//
-            LoadSettings(Iris120Ust.s_pSETTINGS_0x0500_0x051f, ref res);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_0x0500_0x051f, ref res)) return null;
             //Конфигурация РО
-            LoadSettings(Iris120Ust.s_pSETTINGS_0x0370_0x037F, ref res);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_0x0370_0x037F, ref res)) return null;
             //только труба, обработка на экране
-            LoadSettings(Iris120Ust.s_pSETTINGS_PO_OSC, ref res);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_PO_OSC, ref res)) return null;
 
-            LoadSettings(Iris120Ust.s_pSETTINGS_0x03B0_0x03BD, ref res);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_0x03B0_0x03BD, ref res)) return null;
 
-            LoadSettings(Iris120Ust.s_pSETTINGS_0x03D0_0x03D4, ref res);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_0x03D0_0x03D4, ref res)) return null;
 
             //конфигурация БП
-            LoadSettings(Iris120Ust.s_pSETTINGS_0x03A0_0x03A31, ref res, 1);
-            LoadSettings(Iris120Ust.s_pSETTINGS_0x03A0_0x03A32, ref res, 1);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_0x03A0_0x03A31, ref res, 1)) return null;
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_0x03A0_0x03A32, ref res, 1)) return null;
 
             //длительности основные
-            LoadSettings(Iris120Ust.s_pSETTINGS_PO_DWORDLEN, ref res, 2);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_PO_DWORDLEN, ref res, 2)) return null;
             //длительности для ДОС
-            LoadSettings(Iris120Ust.s_pSETTINGS_PO_DOS_DWORDLEN, ref res, 2);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_PO_DOS_DWORDLEN, ref res, 2)) return null;
             //длительности для ДО с отдельной матрицей
-            LoadSettings(Iris120Ust.s_pSETTINGS_PO_DO_MAT_DWORDS, ref res, 2);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_PO_DO_MAT_DWORDS, ref res, 2)) return null;
             //специальные длительности
-            LoadSettings(Iris120Ust.s_pSETTINGS_380_38E_PO_OSC_DI_RESET, ref res, 2);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_380_38E_PO_OSC_DI_RESET, ref res, 2)) return null;
 
-            LoadSettings(Iris120Ust.s_pSETTINGS_INDICATION_MODULE, ref res);
-            LoadSettings(Iris120Ust.s_pSETTINGS_USER_VIEW_0x0540_0x0547, ref res);
-            LoadSettings(Iris120Ust.s_pSETTINGS_101_0x0520_0x052B, ref res);
-            LoadSettings(Iris120Ust.s_pSETTINGS_AOS_0x0530, ref res);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_INDICATION_MODULE, ref res)) return null;
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_USER_VIEW_0x0540_0x0547, ref res)) return null;
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_101_0x0520_0x052B, ref res)) return null;
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_AOS_0x0530, ref res)) return null;
 
-            LoadSettings(Iris120Ust.s_pSETTINGS_ETH104, ref res, 2);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_ETH104, ref res, 2)) return null;
 
-            LoadSettings(Iris120Ust.s_pSETTINGS_PO_F_USTS, ref res, 2);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_PO_F_USTS, ref res, 2)) return null;
 
-            LoadSettings(Iris120Ust.s_pSETTINGS_DNAMES, ref res, 2);
+            if (!LoadSettings(Iris120Ust.s_pSETTINGS_DNAMES, ref res, 2)) return null;
 
             //BP Output AOS settings
             buf = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS,
@@ -2049,7 +2049,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
             byte[] buffer = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS,
                 (ushort)addrBOS, lenBOS);
-            // A failed read leaves buffer null and throws here.
+            if (buffer == null)
+                return null;
             for (int i = 0; i < COUNT_BOS; i++)
             {
                 int j = i / 8;
@@ -2068,6 +2069,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
             byte[] buffer = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS,
                 (ushort)addrDIODS, lenDIODS);
+            if (buffer == null)
+                return null;
             for (int i = 0; i < COUNT_DIODS; i++)
             {
                 int j = i / 8;
@@ -2086,6 +2089,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
             byte[] buffer = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS,
                 (ushort)addrBIS, lenBIS);
+            if (buffer == null)
+                return null;
             for (int i = 0; i < COUNT_BIS; i++)
             {
                 int j = i / 8;
@@ -2116,6 +2121,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
             byte[] buf = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS,
                 (ushort)addr, LengthOneData);
+            if (buf == null)
+                return null;
 
             chanel.constVal = Convert.GetFloat(buf, 0);
 

@@ -566,12 +566,11 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         public override int[] GetSettings()
         {
             // The blocks below are read in the same order as SetSettings writes them. A failed
-            // LoadSettings leaves its entries at 0 and is not reported, while failed direct reads
-            // return null.
+            // LoadSettings or direct read returns null.
             int[] ret = new int[260];
 
             #region base
-            LoadSettings(IrisBaseUst.s_pSETTINGS_0x0300_0x030E, ref ret);
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_0x0300_0x030E, ref ret)) return null;
 
             // Registers 0x030F and 0x0310 hold one two-register value, which is stored at index
             // 16.
@@ -580,13 +579,13 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                                                 2);
             if (dataT == null) return null;
             ret[16] = Utility.Convert.GetDWord(dataT, 0);
-            LoadSettings(IrisBaseUst.s_pSETTINGS_0x0311_0x0328, ref ret);
-            LoadSettings(IrisBaseUst.s_pSETTINGS_0x0311_0x03281, ref ret);
-            LoadSettings(IrisBaseUst.s_pSETTINGS_0x0311_0x03282, ref ret);
-            LoadSettings(IrisBaseUst.s_pSETTINGS_0x0330_0x0338, ref ret);
-            LoadSettings(IrisBaseUst.s_pSETTINGS_0x0330_0x03381, ref ret);
-            LoadSettings(IrisBaseUst.s_pSETTINGS_0x033C_0x0344, ref ret);
-            LoadSettings(IrisBaseUst.s_pSETTINGS_0x0345_0x034D, ref ret);
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_0x0311_0x0328, ref ret)) return null;
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_0x0311_0x03281, ref ret)) return null;
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_0x0311_0x03282, ref ret)) return null;
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_0x0330_0x0338, ref ret)) return null;
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_0x0330_0x03381, ref ret)) return null;
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_0x033C_0x0344, ref ret)) return null;
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_0x0345_0x034D, ref ret)) return null;
 
             // The MaximPercent setting spans two registers from 0x0355, so it is read as a dword
             // outside the word-sized tables.
@@ -598,32 +597,32 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                             Utility.Convert.GetDWord(dataT0, 0);
             
 
-            LoadSettings(IrisBaseUst.s_pSETTINGS_0x0357_, ref ret);
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_0x0357_, ref ret)) return null;
 
-            LoadSettings(IrisBaseUst.s_pSETTINGS_0x0500_0x051f, ref ret);
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_0x0500_0x051f, ref ret)) return null;
           
 
-            LoadSettings(IrisBaseUst.s_pSETTINGS_0x0370_0x037F, ref ret);
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_0x0370_0x037F, ref ret)) return null;
 
-            LoadSettings(IrisBaseUst.s_pSETTINGS_PO_OSC, ref ret);
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_PO_OSC, ref ret)) return null;
 
-            LoadSettings(IrisBaseUst.s_pSETTINGS_0x03B0_0x03BA, ref ret);
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_0x03B0_0x03BA, ref ret)) return null;
 
-            LoadSettings(IrisBaseUst.s_pSETTINGS_0x03D0_0x03D4, ref ret);
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_0x03D0_0x03D4, ref ret)) return null;
 
-            LoadSettings(IrisBaseUst.s_pSETTINGS_0x03A0_0x03A31, ref ret);
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_0x03A0_0x03A31, ref ret)) return null;
 
-            LoadSettings(IrisBaseUst.s_pSETTINGS_0x03A0_0x03A32, ref ret);
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_0x03A0_0x03A32, ref ret)) return null;
 
             // These tables hold two-register values, so each entry takes two registers.
-            LoadSettings(IrisBaseUst.s_pSETTINGS_PO_DWORDLEN, ref ret, 2);
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_PO_DWORDLEN, ref ret, 2)) return null;
 
-            LoadSettings(IrisBaseUst.s_pSETTINGS_PO_DOS_DWORDLEN, ref ret, 2);
-            LoadSettings(IrisBaseUst.s_pSETTINGS_PO_DO_MAT_DWORDS, ref ret, 2);
-            LoadSettings(IrisBaseUst.s_pSETTINGS_380_38E_PO_OSC_DI_RESET, ref ret, 2);
-            LoadSettings(IrisBaseUst.s_pSETTINGS_INDICATION_MODULE, ref ret);
-            LoadSettings(IrisBaseUst.s_pSETTINGS_USER_VIEW_0x0540_0x0547, ref ret);
-            LoadSettings(IrisBaseUst.s_pSETTINGS_101_0x0520_0x052B, ref ret);
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_PO_DOS_DWORDLEN, ref ret, 2)) return null;
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_PO_DO_MAT_DWORDS, ref ret, 2)) return null;
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_380_38E_PO_OSC_DI_RESET, ref ret, 2)) return null;
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_INDICATION_MODULE, ref ret)) return null;
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_USER_VIEW_0x0540_0x0547, ref ret)) return null;
+            if (!LoadSettings(IrisBaseUst.s_pSETTINGS_101_0x0520_0x052B, ref ret)) return null;
             #endregion
 
             return ret;
@@ -1551,6 +1550,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
             var dataTmp = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, (UInt16)addr, 1);
             var dataTmpAdd = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, (UInt16)addrAdd, 1);
+            if (dataTmp == null || dataTmpAdd == null) return null;
             var data = dataTmp.Concat(dataTmpAdd).ToArray();
             if (data == null) return null;
             data = Utility.Convert.GetByteModbus(data);
@@ -1563,9 +1563,9 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             // Seven registers from 0x144 hold three groups of 4 bytes each. The last register
             // holds the cosine block flags, and it is read before the byte order is converted.
             var dataExt = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, 0x144, 7);
+            if (dataExt == null) return null;
             cosFiBlock = (int)Utility.Convert.GetWord(dataExt, dataExt.Length - 2);
             dataExt = Utility.Convert.GetByteModbus(dataExt);
-            if (data == null) return null;
             for (int i = 0; i < 3; i++)
             {
                 for (int j = 0; j < 19; j++)
@@ -1606,6 +1606,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
             var dataTmp = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, (UInt16)addr, 1);
             var dataTmpAdd = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, (UInt16)addrAdd, 1);
+            if (dataTmp == null || dataTmpAdd == null) return null;
             var data = dataTmp.Concat(dataTmpAdd).ToArray();
 
             if (data == null) return null;
@@ -2022,6 +2023,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             bool[] ret = new bool[COUNT_BOS];
             int addr = 0x134;
             byte[] data = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, (UInt16)addr, (int)Math.Ceiling(COUNT_BOS / 16.0));
+            if (data == null)
+                return null;
             for (int i = 0; i < COUNT_BOS; i++)
             {
                 int dataInd = i / 8;
@@ -2040,6 +2043,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             bool[] ret = new bool[COUNT_DIODS];
             int addr = 0x135;
             byte[] data = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, (UInt16)addr, (int)Math.Ceiling(COUNT_DIODS / 16.0));
+            if (data == null)
+                return null;
             for (int i = 0; i < COUNT_DIODS; i++)
             {
                 int dataInd = i / 8;
@@ -2058,6 +2063,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             bool[] ret = new bool[COUNT_BIS];
             int addr = 0x137;
             byte[] data = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, (UInt16)addr, (int)Math.Ceiling(COUNT_BIS / 16.0));
+            if (data == null)
+                return null;
             for (int i = 0; i < COUNT_BIS; i++)
             {
                 int dataInd = i / 8;
@@ -2092,6 +2099,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             // maximum.
             int addr = StartAddrAosData + numAos * LengthOneData;
             var data = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, (ushort)(addr), LengthOneData);
+            if (data == null)
+                return null;
 
             ret.constVal = Utility.Convert.GetFloat(data, 0);
             var gaz = new Garmonica();

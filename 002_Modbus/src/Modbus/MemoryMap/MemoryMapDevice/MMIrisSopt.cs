@@ -410,24 +410,23 @@ public class MMIrisSopt : MMBaseDevice
     public override int[] GetSettings()
     {
         int[] sett = new int[319];
-        LoadSettings(IrisSoptUst.s_pSETTINGS_0x0300_0x030E, ref sett);
-        LoadSettings(IrisSoptUst.s_pSETTINGS_0x0315_, ref sett);
-        LoadSettings(IrisSoptUst.s_pSETTINGS_0x0345_0x034D, ref sett);
-        LoadSettings(IrisSoptUst.s_pSETTINGS_0x036B_, ref sett);
-        // These reads run in sequence; one failed block leaves its entries at 0 without aborting
-        // the rest.
-        LoadSettings(IrisSoptUst.s_pSETTINGS_0x03B0_0x03BA, ref sett);
-        LoadSettings(IrisSoptUst.s_pSETTINGS_0x03D0_0x03D4, ref sett);
-        LoadSettings(IrisSoptUst.s_pSETTINGS_0x03A0_0x03A31, ref sett);
-        LoadSettings(IrisSoptUst.s_pSETTINGS_0x0400_, ref sett);
-        LoadSettings(IrisSoptUst.s_pSETTINGS_0x0500_0x051f, ref sett);
-        LoadSettings(IrisSoptUst.s_pSETTINGS_PO_DO_MAT_DWORDS, ref sett, 2);
-        LoadSettings(IrisSoptUst.s_pSETTINGS_380_38E_PO_OSC_DI_RESET, ref sett, 2);
-        LoadSettings(IrisSoptUst.s_pSETTINGS_USER_VIEW_0x0540_0x0547, ref sett);
-        LoadSettings(IrisSoptUst.s_pSETTINGS_101_0x0520_0x052B, ref sett);
-        LoadSettings(IrisSoptUst.s_pSETTINGS_ETH104, ref sett, 2);
-        LoadSettings(IrisSoptUst.s_pSETTINGS_0x4D4_, ref sett, 2);
-        LoadSettings(IrisSoptUst.s_pSETTINGS_DNAMES, ref sett, 2);
+        if (!LoadSettings(IrisSoptUst.s_pSETTINGS_0x0300_0x030E, ref sett)) return null;
+        if (!LoadSettings(IrisSoptUst.s_pSETTINGS_0x0315_, ref sett)) return null;
+        if (!LoadSettings(IrisSoptUst.s_pSETTINGS_0x0345_0x034D, ref sett)) return null;
+        if (!LoadSettings(IrisSoptUst.s_pSETTINGS_0x036B_, ref sett)) return null;
+        // These reads run in sequence; one failed block gives null.
+        if (!LoadSettings(IrisSoptUst.s_pSETTINGS_0x03B0_0x03BA, ref sett)) return null;
+        if (!LoadSettings(IrisSoptUst.s_pSETTINGS_0x03D0_0x03D4, ref sett)) return null;
+        if (!LoadSettings(IrisSoptUst.s_pSETTINGS_0x03A0_0x03A31, ref sett)) return null;
+        if (!LoadSettings(IrisSoptUst.s_pSETTINGS_0x0400_, ref sett)) return null;
+        if (!LoadSettings(IrisSoptUst.s_pSETTINGS_0x0500_0x051f, ref sett)) return null;
+        if (!LoadSettings(IrisSoptUst.s_pSETTINGS_PO_DO_MAT_DWORDS, ref sett, 2)) return null;
+        if (!LoadSettings(IrisSoptUst.s_pSETTINGS_380_38E_PO_OSC_DI_RESET, ref sett, 2)) return null;
+        if (!LoadSettings(IrisSoptUst.s_pSETTINGS_USER_VIEW_0x0540_0x0547, ref sett)) return null;
+        if (!LoadSettings(IrisSoptUst.s_pSETTINGS_101_0x0520_0x052B, ref sett)) return null;
+        if (!LoadSettings(IrisSoptUst.s_pSETTINGS_ETH104, ref sett, 2)) return null;
+        if (!LoadSettings(IrisSoptUst.s_pSETTINGS_0x4D4_, ref sett, 2)) return null;
+        if (!LoadSettings(IrisSoptUst.s_pSETTINGS_DNAMES, ref sett, 2)) return null;
 
         byte[] ret = modbusTransport.SendRequest(
             MB_Functions.MB_READ_HOLDING_REGISTERS, 1339, 1, null);
@@ -1606,6 +1605,8 @@ public class MMIrisSopt : MMBaseDevice
         int addr = 308;
         byte[] resp = modbusTransport.SendRequest(
             MB_Functions.MB_READ_HOLDING_REGISTERS, (ushort)addr, (int)Math.Ceiling(COUNT_BOS / (double)16), null);
+        if (resp == null)
+            return null;
         for (uint i = 0; i < COUNT_BOS; i++)
         {
             int arrRes = (int)i / 8;
@@ -1621,6 +1622,8 @@ public class MMIrisSopt : MMBaseDevice
         int addr = 309;
         byte[] resp = modbusTransport.SendRequest(
             MB_Functions.MB_READ_HOLDING_REGISTERS, (ushort)addr, (int)Math.Ceiling(COUNT_DIODS / (double)16), null);
+        if (resp == null)
+            return null;
         for (uint i = 0; i < COUNT_DIODS; i++)
         {
             int arrRes = (int)i / 8;
@@ -1636,6 +1639,8 @@ public class MMIrisSopt : MMBaseDevice
         int addr = 311;
         byte[] resp = modbusTransport.SendRequest(
             MB_Functions.MB_READ_HOLDING_REGISTERS, (ushort)addr, (int)Math.Ceiling(COUNT_BIS / (double)16), null);
+        if (resp == null)
+            return null;
         for (uint i = 0; i < COUNT_BIS; i++)
         {
             int arrRes = (int)i / 8;
@@ -1665,6 +1670,8 @@ public class MMIrisSopt : MMBaseDevice
         int addr = StartAddrAosData + numAos * LengthOneData;
         byte[] response = modbusTransport.SendRequest(
             MB_Functions.MB_READ_HOLDING_REGISTERS, (ushort)addr, LengthOneData, null);
+        if (response == null)
+            return null;
         adcChanelData.constVal = Convert.GetFloat(response, 0);
         Garmonica garmonica = new Garmonica();
         garmonica.curVal = Convert.GetFloat(response, 4);

@@ -167,6 +167,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             // Reads the same single register at 0x134 that GetBOS and SetDo use. Output bits are
             // taken from the first byte.
             byte[] resp = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, (UInt16)addr, (int)Math.Ceiling((double)COUNT_DO / 8));
+            if (resp == null)
+                return null;
             for (int i = 0; i < COUNT_DO; i++)
             {
                 int realIndex = i / 8;
@@ -283,6 +285,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             // second byte.
             byte[] resp = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, (UInt16)addr,
                 (int)Math.Ceiling((double)COUNT_BOS / 16));
+            if (resp == null)
+                return null;
             for (int i = 0; i < COUNT_BOS; i++)
             {
                 int realReplCount = i / 8;
@@ -305,6 +309,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             // Six indicators fit in one register at 0x135, all within the first byte.
             byte[] resp = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, (UInt16)addr,
                 (int)Math.Ceiling((double)countDiods / 16));
+            if (resp == null)
+                return null;
             for (int i = 0; i < countDiods; i++)
             {
                 int realReplCount = i / 8;
@@ -327,6 +333,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             // with no swap.
             byte[] resp = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, (UInt16)addr,
                 (int)Math.Ceiling((double)COUNT_BIS / 16));
+            if (resp == null)
+                return null;
 
         
             for (int i = 0; i < COUNT_BIS; i++)
@@ -363,6 +371,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             // Each channel block is 96 registers long. Channel 2 starts at 0x1100 + 192 = 0x11C0.
             int addr = StartAddrAosData + numAos * LengthOneData;
             byte[] res = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, (UInt16)addr, LengthOneData);
+            if (res == null)
+                return null;
             // Only the first three floats of the block are decoded: the constant part, then the
             // value and angle of the first harmonic.
             cur.constVal = Convert.GetFloat(res, 0);
@@ -447,11 +457,11 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             AdcChanelsSettings cur = new AdcChanelsSettings(20);
 
             int addr = StartAddrAosSettings + numAos * LengthOneSetting;
-            // Reads the full 128-register block but decodes only the first two floats. It uses
-            // BitConverter directly, without Convert.GetFloat.
+            // Reads the full 128-register block but decodes only the first two floats, in the
+            // register order that SetKoef and GetKoefGarmonic use.
             byte[] res = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, (UInt16)addr, LengthOneSetting);
-            cur.OffsetAdc = BitConverter.ToSingle(res, 0);
-            cur.Ku1 = BitConverter.ToSingle(res, 4);
+            cur.OffsetAdc = Convert.GetFloat(res, 0);
+            cur.Ku1 = Convert.GetFloat(res, 4);
 
             return cur;
 
