@@ -2749,6 +2749,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         public override bool SetFileConfiguration(System.IO.FileStream fileFk)
         {
             byte[] id = OpenFile(0, "/PRJ/project.bin");
+            if (id == null)
+                return false;
 
             byte[] buff = new byte[235];
 
@@ -2766,7 +2768,10 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                         break;
 
                     if (i == num)
+                    {
+                        CloseFile(id[0]);
                         return false;
+                    }
                 }
 
                 pos += len;
@@ -2784,6 +2789,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             System.IO.Stream fileFkses = new System.IO.MemoryStream(fileFk);
 
             byte[] id = OpenFile(0, "/PRJ/project.bin");
+            if (id == null)
+                return false;
 
             byte[] buff = new byte[235];
 
@@ -2801,7 +2808,10 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                         break;
 
                     if (i == num)
+                    {
+                        CloseFile(id[0]);
                         return false;
+                    }
                 }
 
                 pos += len;

@@ -2891,6 +2891,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         public override bool SetFileConfiguration(System.IO.FileStream fileFk)
         {
             byte[] file = OpenFile(0, "/PRJ/project.bin", false, 5000);
+            if (file == null)
+                return false;
             byte[] buf = new byte[235];
             int offset = 0;
             // The file is sent in 235-byte chunks; each chunk gets up to three tries before the
@@ -2903,7 +2905,10 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                     if (SetBlockFile(file[0], offset, buf, len, false) != null)
                         break;
                     if (attempt == maxTries)
+                    {
+                        CloseFile(file[0], false);
                         return false;
+                    }
                 }
                 offset += len;
             }
@@ -2917,6 +2922,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         {
             System.IO.Stream stream = new System.IO.MemoryStream(fileFk);
             byte[] file = OpenFile(0, "/PRJ/project.bin", false, 5000);
+            if (file == null)
+                return false;
             byte[] buf = new byte[235];
             int offset = 0;
             while (offset < fileFk.Length)
@@ -2927,7 +2934,10 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                     if (SetBlockFile(file[0], offset, buf, len, false) != null)
                         break;
                     if (attempt == maxTries)
+                    {
+                        CloseFile(file[0], false);
                         return false;
+                    }
                 }
                 offset += len;
             }

@@ -2964,6 +2964,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             // The first byte of the OpenFile reply is used as the file id for the writes and the
             // close.
             var projf = OpenFile(0, "/PRJ/project.bin");
+            if (projf == null) return false;
 
             var buff = new byte[235];
             int offset = 0;
@@ -2984,6 +2985,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                     {
                         if (i == cntNv)
                         {
+                            this.CloseFile(projf[0]);
                             return false;
                         }
                     }
@@ -3002,6 +3004,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             // This is the same upload as the FileStream overload, reading from the byte array.
             Stream fileFkStr = new MemoryStream(fileFk);
             var projf = OpenFile(0, "/PRJ/project.bin");
+            if (projf == null) return false;
 
             var buff = new byte[235];
             int offset = 0;
@@ -3020,6 +3023,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                     {
                         if (i == cntNv)
                         {
+                            this.CloseFile(projf[0]);
                             return false;
                         }
                     }

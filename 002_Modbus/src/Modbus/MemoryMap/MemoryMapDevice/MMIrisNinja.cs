@@ -78,6 +78,10 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 			for (int i = 0; i < IrisNinjaUst.ListBuffersUsts.Count; i++)
 			{
 				int[] usts_Regs = GetUstsCons(IrisNinjaUst.ListBuffersUsts[i].settings);
+				if (usts_Regs == null)
+				{
+					return null;
+				}
 				for (int j = 0; j < usts_Regs.Length; j++)
 				{
 					if (IrisNinjaUst.ListBuffersUsts[i].settings[j] != IrisNinjaIdUst.NINJA_ID_SET_dummy)
@@ -647,6 +651,11 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 		{
 			ushort startAddress = 592;
 			byte[] array = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, startAddress, 2);
+			// -1 marks a failed read.
+			if (array == null)
+			{
+				return -1;
+			}
 			return Modbus.Utility.Convert.GetDWord(array, 0);
 		}
 

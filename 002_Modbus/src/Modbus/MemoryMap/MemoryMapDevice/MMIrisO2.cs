@@ -67,6 +67,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             for (int i = 0; i < IrisO2Ust.ListBuffersUsts.Count; i++)
             {
                 int[] listSettings = GetUstsCons(IrisO2Ust.ListBuffersUsts[i]);
+                if (listSettings == null)
+                    return null;
                 for (int j = 0; j < listSettings.Length; j++)
                 {
                     if (IrisO2Ust.ListBuffersUsts[i][j] != IrisO2IdUst.IRISO2_ID_SET_dummy)
@@ -526,6 +528,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
             // The duration is read as two registers combined into one 32-bit value.
             recivedData = modbusTransport.SendRequest(MB_Functions.MB_READ_HOLDING_REGISTERS, addrMb, 2);
+            // -1 marks a failed read, as in GetFirmWareSlot.
+            if (recivedData == null) return -1;
 
             durationOsc = Convert.GetDWord(recivedData, 0);
             return durationOsc;

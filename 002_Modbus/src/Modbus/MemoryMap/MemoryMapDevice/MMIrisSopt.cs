@@ -868,7 +868,7 @@ public class MMIrisSopt : MMBaseDevice
         sett[17] = (int)Utility.Convert.GetWord(respBS1, 0);
 
         int sizeBlock = IrisSoptUst.s_pSETTINGS_0x0315_.Length;
-        respBS1 = modbusTransport.SendRequestToPort(ref serialPort, addrMb, MB_Functions.MB_READ_HOLDING_REGISTERS, 785, sizeBlock, null, 500, 3);
+        respBS1 = modbusTransport.SendRequestToPort(ref serialPort, addrMb, MB_Functions.MB_READ_HOLDING_REGISTERS, 0x0315, sizeBlock, null, 500, 3);
         if (respBS1 == null)
             return null;
         for (int i = 0; i < (respBS1.Length / 2); i++)
@@ -2368,20 +2368,25 @@ public class MMIrisSopt : MMBaseDevice
     public override bool SetFileConfiguration(FileStream fileFk)
     {
         byte[] resp = OpenFile(0, "/PRJ/project.bin");
+        if (resp == null)
+            return false;
         byte LOAD_FILE_BLOCK_SIZE = 235;
         byte[] block = new byte[LOAD_FILE_BLOCK_SIZE];
         int loaded = 0;
         while (loaded < fileFk.Length)
         {
             int curLen = fileFk.Read(block, 0, LOAD_FILE_BLOCK_SIZE);
-            // Each block gets up to 3 attempts. The third failure aborts the whole upload and
-            // leaves the file open on the device without CloseFile or ApplyFileConfig.
+            // Each block gets up to 3 attempts. The third failure aborts the whole upload: the file
+            // is closed on the device without ApplyFileConfig.
             for (int i = 1, cntAttempts = 3; i <= cntAttempts; i++)
             {
                 if (SetBlockFile(resp[0], loaded, block, curLen, false) != null)
                     break;
                 if (i == cntAttempts)
+                {
+                    CloseFile(resp[0]);
                     return false;
+                }
             }
 
             loaded += curLen;
@@ -2395,9 +2400,11 @@ public class MMIrisSopt : MMBaseDevice
 
     public override bool SetFileConfiguration(byte[] fileFk)
     {
-        // Same upload as the stream overload. Any OpenFile failure makes resp[0] throw.
+        // Same upload as the stream overload.
         Stream fileFkStream = new MemoryStream(fileFk);
         byte[] resp = OpenFile(0, "/PRJ/project.bin");
+        if (resp == null)
+            return false;
         byte LOAD_FILE_BLOCK_SIZE = 235;
         byte[] block = new byte[LOAD_FILE_BLOCK_SIZE];
         int loaded = 0;
@@ -2409,7 +2416,10 @@ public class MMIrisSopt : MMBaseDevice
                 if (SetBlockFile(resp[0], loaded, block, curLen, false) != null)
                     break;
                 if (i == cntAttempts)
+                {
+                    CloseFile(resp[0]);
                     return false;
+                }
             }
 
             loaded += curLen;

@@ -740,6 +740,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         {
             //Читаем конфиг
             byte[] id = OpenFile(0, @"/PRJ/project.bin");
+            if (id == null)
+                return false;
             byte[] B = new byte[235];
             int offset = 0;
 
@@ -749,14 +751,17 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             {
                 int lenghtCurRead = fileFk.Read(B, 0, 235);
 
-                // Each chunk is tried up to three times. After the third failure the method
-                // returns false without closing the file or applying it.
+                // Each chunk is tried up to three times. After the third failure the method closes
+                // the file and returns false without applying it.
                 for (int j = 3, i = 1; i <= j; i++)
                 {
                     if (SetBlockFile(id[0], offset, B, lenghtCurRead) != null)
                         break;
                     if (i == j)
+                    {
+                        CloseFile(id[0]);
                         return false;
+                    }
                 }
                 offset += lenghtCurRead;
             }
@@ -771,6 +776,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             Stream s = new MemoryStream(fileFk);
             //Читаем конфиг
             byte[] id = OpenFile(0, @"/PRJ/project.bin");
+            if (id == null)
+                return false;
             byte[] B = new byte[235];
             int offset = 0;
 
@@ -785,7 +792,10 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                     if (SetBlockFile(id[0], offset, B, lenghtCurRead) != null)
                         break;
                     if (i == j)
+                    {
+                        CloseFile(id[0]);
                         return false;
+                    }
                 }
                 offset += lenghtCurRead;
             }
