@@ -1105,7 +1105,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         {
             Byte[] res = new Byte[12];
 
-            Encoding.Default.GetBytes(val, 0, Math.Min(res.Length, val.Length), res, 0);
+            byte[] nameBytes = Encoding.Default.GetBytes(val);
+            Array.Copy(nameBytes, res, Math.Min(res.Length, nameBytes.Length));
 
             UInt16[] woe = new UInt16[6];
             woe[0] = Utility.Convert.GetWord(res[1], res[0]);
@@ -2033,12 +2034,12 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         /// <summary>
         /// numAos is ignored and replaced by 5, so this always writes channel 5's settings at
-        /// offset 52.
+        /// offset 124, where GetAdcChanelSetting reads OffsetAdcT.
         /// </summary>
         public override bool SetKoefT(int numAos, float val)
         {
             numAos = 5;
-            UInt16 addr = (UInt16)(StartAddrAosSettings + numAos * LengthOneSetting + 4 + 48);
+            UInt16 addr = (UInt16)(StartAddrAosSettings + numAos * LengthOneSetting + 4 + 120);
 
             UInt16[] woe = Utility.Convert.GetDWord((float)val);
 
@@ -2049,12 +2050,12 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         }
 
         /// <summary>
-        /// Also always channel 5, at register offset 54, just after SetKoefT's value.
+        /// Also always channel 5, at register offset 126, just after SetKoefT's value.
         /// </summary>
         public override bool SetKoefTransformT(int numAos, float val)
         {
             numAos = 5;
-            UInt16 addr = (UInt16)(StartAddrAosSettings + numAos * LengthOneSetting + 4 + 48 + 2);
+            UInt16 addr = (UInt16)(StartAddrAosSettings + numAos * LengthOneSetting + 4 + 120 + 2);
 
             UInt16[] woe = Utility.Convert.GetDWord((float)val);
 

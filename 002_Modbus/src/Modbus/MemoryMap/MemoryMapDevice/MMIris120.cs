@@ -1218,7 +1218,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             byte[] buf = new byte[12];
             // The name is cut to 12 bytes and padded with zeros; each register takes two bytes
             // with the second one in the high byte.
-            System.Text.Encoding.Default.GetBytes(val, 0, Math.Min(buf.Length, val.Length), buf, 0);
+            byte[] nameBytes = System.Text.Encoding.Default.GetBytes(val);
+            Array.Copy(nameBytes, buf, Math.Min(buf.Length, nameBytes.Length));
 
             ushort[] reg = new ushort[6];
             reg[0] = (ushort)Convert.GetWord(buf[1], buf[0]);
@@ -2242,9 +2243,9 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         public override bool SetKoefT(int numAos, float val)
         {
             numAos = 5;
-            // The channel index is forced to 5; the value sits after the offset and ten range
-            // pairs, 52 registers into that channel's settings.
-            ushort addrUst = (ushort)(StartAddrAosSettings + numAos * LengthOneSetting + 4 + 12 * 4); //+ 48
+            // The channel index is forced to 5; the value sits after the offset, Ku1 and the three
+            // tables of 20 floats, 124 registers into that channel's settings.
+            ushort addrUst = (ushort)(StartAddrAosSettings + numAos * LengthOneSetting + 4 + 12 * 10);
 
             ushort[] regVal = Convert.GetDWord(val);
 
@@ -2257,7 +2258,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         public override bool SetKoefTransformT(int numAos, float val)
         {
             numAos = 5;
-            ushort addrUst = (ushort)(StartAddrAosSettings + numAos * LengthOneSetting + 4 + 12 * 4 + 2);
+            ushort addrUst = (ushort)(StartAddrAosSettings + numAos * LengthOneSetting + 4 + 12 * 10 + 2);
 
             ushort[] regVal = Convert.GetDWord(val);
 

@@ -1235,10 +1235,11 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public override bool SetBluetothName(string val)
         {
-            // The name is cut to 12 characters and padded with zero bytes. It is encoded with the
+            // The name is cut to 12 bytes and padded with zero bytes. It is encoded with the
             // system default code page.
             byte[] tmp = new byte[12];
-            Encoding.Default.GetBytes(val, 0, Math.Min(tmp.Length, val.Length), tmp, 0);
+            byte[] nameBytes = Encoding.Default.GetBytes(val);
+            Array.Copy(nameBytes, tmp, Math.Min(tmp.Length, nameBytes.Length));
             UInt16 addrMb = 0x3D0;
 
             //замена символов
@@ -2228,7 +2229,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             // The channel argument is ignored, and these temperature coefficients are always
             // written to channel 5's block.
             numAos = 5;
-            UInt16 addr = (UInt16)(StartAddrAosSettings + numAos * LengthOneSetting + 4 + 48);
+            UInt16 addr = (UInt16)(StartAddrAosSettings + numAos * LengthOneSetting + 4 + 120);
             ushort[] buff = Utility.Convert.GetDWord(val);
             return modbusTransport.SendRequest(MB_Functions.MB_WRITE_MULTIPLE_REGISTERS, addr, buff.Length, buff) != null;
         }
@@ -2237,7 +2238,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         {
             numAos = 5;
             // This is one float (two registers) after the SetKoefT address.
-            UInt16 addr = (UInt16)(StartAddrAosSettings + numAos * LengthOneSetting + 4 + 48 + 2);
+            UInt16 addr = (UInt16)(StartAddrAosSettings + numAos * LengthOneSetting + 4 + 120 + 2);
             ushort[] buff = Utility.Convert.GetDWord(val);
             return modbusTransport.SendRequest(MB_Functions.MB_WRITE_MULTIPLE_REGISTERS, addr, buff.Length, buff) != null;
         }

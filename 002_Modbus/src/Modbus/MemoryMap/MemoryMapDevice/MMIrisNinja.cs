@@ -174,8 +174,9 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 				if (array[i] == IrisNinjaIdUst.NINJA_ID_SET_dummy || settings[(int)array[i]] == null)
 				{
 					// A dummy or unknown entry moves the expected address on by the width of the
-					// setting before it. It adds nothing to the register count of the run.
+					// setting before it, and the run's register count grows by the same width.
 					num3 += (ushort)(num4 / 2);
+					num += (int)(num4 / 2);
 					continue;
 				}
 				ushort addrSetting = IrisNinjaUst.GetAddrSetting(array[i]);
@@ -191,16 +192,18 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 						return null;
 					}
 					int num5 = 0;
+					uint width = 0u;
 					for (int j = num2; j < i; j++)
 					{
 						if (array[j] == IrisNinjaIdUst.NINJA_ID_SET_dummy || settings[(int)array[j]] == null)
 						{
-							// Skipped entries move the buffer position by num4 as it stands at
-							// read time. That is the width of the entry that broke the run, not of
-							// the entry before the skipped one.
-							num5 += (int)(num4 / 2);
+							// Skipped entries move the buffer position by the width of the entry
+							// before them, as they moved the expected address.
+							num5 += (int)(width / 2);
+							continue;
 						}
-						else if (settings[(int)array[j]].byteSize == 4)
+						width = settings[(int)array[j]].byteSize;
+						if (settings[(int)array[j]].byteSize == 4)
 						{
 							array2[j] = Modbus.Utility.Convert.GetDWord(array3, num5 * 2);
 							num5 += 2;
@@ -226,13 +229,16 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 				return null;
 			}
 			int num6 = 0;
+			uint width2 = 0u;
 			for (int k = num2; k < array.Length; k++)
 			{
 				if (array[k] == IrisNinjaIdUst.NINJA_ID_SET_dummy || settings[(int)array[k]] == null)
 				{
-					num6 += (int)(num4 / 2);
+					num6 += (int)(width2 / 2);
+					continue;
 				}
-				else if (settings[(int)array[k]].byteSize == 4)
+				width2 = settings[(int)array[k]].byteSize;
+				if (settings[(int)array[k]].byteSize == 4)
 				{
 					array2[k] = Modbus.Utility.Convert.GetDWord(array4, num6 * 2);
 					num6 += 2;
@@ -308,9 +314,10 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 		public override bool SetBluetothName(string val)
 		{
 			byte[] array = new byte[12];
-			// At most 12 characters are encoded with the system default code page, and the unused
-			// bytes stay 0. With a multi-byte code page, more bytes than fit can be requested.
-			System.Text.Encoding.Default.GetBytes(val, 0, Math.Min(array.Length, val.Length), array, 0);
+			// The name is encoded with the system default code page and cut to 12 bytes; the unused
+			// bytes stay 0.
+			byte[] nameBytes = System.Text.Encoding.Default.GetBytes(val);
+			Array.Copy(nameBytes, array, Math.Min(array.Length, nameBytes.Length));
 			// The bytes of each pair are passed in swapped order to build the six name registers.
 			ushort[] value = new ushort[6]
 			{

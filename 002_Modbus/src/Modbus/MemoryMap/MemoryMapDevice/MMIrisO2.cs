@@ -201,9 +201,10 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         public override bool SetBluetothName(string val)
         {
             byte[] data = new byte[12];
-            // Names longer than 12 characters are cut to 12. Shorter ones leave the rest of the
+            // Names longer than 12 bytes are cut to 12. Shorter ones leave the rest of the
             // buffer zero, since a new byte array starts zeroed.
-            Encoding.Default.GetBytes(val, 0, Math.Min(data.Length, val.Length), data, 0); // дополняем до 12 байт нулями
+            byte[] nameBytes = Encoding.Default.GetBytes(val);
+            Array.Copy(nameBytes, data, Math.Min(data.Length, nameBytes.Length)); // дополняем до 12 байт нулями
             ushort[] values = new ushort[6];
             // Each register packs one byte pair, with the odd-indexed byte passed first. The 6
             // registers start at the btname0 setting.

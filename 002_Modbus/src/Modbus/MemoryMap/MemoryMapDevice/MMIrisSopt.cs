@@ -941,7 +941,8 @@ public class MMIrisSopt : MMBaseDevice
         byte[] btInfo = new byte[12];
         // The name is truncated to 12 bytes. Bytes are swapped within each register, so the first
         // character goes in the low byte.
-        Encoding.Default.GetBytes(val, 0, Math.Min(btInfo.Length, val.Length), btInfo, 0);
+        byte[] nameBytes = Encoding.Default.GetBytes(val);
+        Array.Copy(nameBytes, btInfo, Math.Min(btInfo.Length, nameBytes.Length));
 
         ushort[] val_ = new ushort[6]
         {
@@ -1757,9 +1758,10 @@ public class MMIrisSopt : MMBaseDevice
     {
         // The channel argument is ignored; channel 5 is always written.
         numAos = 5;
-        // The offset is 4 + 48 registers inside the channel block, and the transform coefficient
-        // is 2 registers after it.
-        ushort addr = (ushort)(StartAddrAosSettings + numAos * LengthOneSetting + 4 + 48);
+        // The offset is 4 + 120 registers inside the channel block (after the 3 tables of 20
+        // floats that GetAdcChanelSetting reads), and the transform coefficient is 2 registers
+        // after it.
+        ushort addr = (ushort)(StartAddrAosSettings + numAos * LengthOneSetting + 4 + 120);
         ushort[] valArr = Utility.Convert.GetDWord(val);
         var ret = modbusTransport.SendRequest(
             MB_Functions.MB_WRITE_MULTIPLE_REGISTERS, addr, valArr.Length, valArr);
@@ -1769,7 +1771,7 @@ public class MMIrisSopt : MMBaseDevice
     public override bool SetKoefTransformT(int numAos, float val)
     {
         numAos = 5;
-        ushort addr = (ushort)(StartAddrAosSettings + numAos * LengthOneSetting + 4 + 48 + 2);
+        ushort addr = (ushort)(StartAddrAosSettings + numAos * LengthOneSetting + 4 + 120 + 2);
         ushort[] valArr = Utility.Convert.GetDWord(val);
         var ret = modbusTransport.SendRequest(
             MB_Functions.MB_WRITE_MULTIPLE_REGISTERS, addr, valArr.Length, valArr);
