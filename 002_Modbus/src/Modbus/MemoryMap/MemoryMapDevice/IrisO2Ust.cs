@@ -455,8 +455,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
                 ParamForCB = new string[] { "1", "5"}
             };
 
-            // ParamForCB has five items, so indices 0..4, while the upper limit is 5.
-            AddrToUst[(int)IrisO2IdUst.IRISO2_ID_SET_In] = new SettingsNew(790, 0, 5, 1, 1)
+            // ParamForCB has five items, so indices 0..4, as the limits allow.
+            AddrToUst[(int)IrisO2IdUst.IRISO2_ID_SET_In] = new SettingsNew(790, 0, 4, 1, 1)
             {
                 ShortName = "Вход",
                 TypeUst = 4,

@@ -254,7 +254,9 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             int hour = mess[numByte++]; 
             int minute = mess[numByte]; 
 
-            // Month 0 cannot be passed to DateTime, so it is read as January.
+            // Day or month 0 cannot be passed to DateTime, so each is read as 1.
+            if (day == 0)
+                day = 1;
             if (month == 0)
                 month = 1;
 

@@ -285,8 +285,12 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             idx += 1;
             int hour = data[idx];
 
-            // A stored month of 0 is raised to 1 so the DateTime constructor does not throw. An
-            // invalid day or hour still throws.
+            // A stored day or month of 0 is raised to 1 so the DateTime constructor does not throw.
+            // An invalid hour still throws.
+            if (day == 0)
+            {
+                day = 1;
+            }
             if (month == 0)
             {
                 month = 1;

@@ -18,8 +18,9 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public Maximetr(byte[] data, int offset)
         {
-            // Shorter buffers leave both values at 0 and dateTime at DateTime.MinValue.
-            if (data.Length >= CountByteMaxim)
+            // Fewer than 16 bytes from offset leave both values at 0 and dateTime at
+            // DateTime.MinValue.
+            if (data.Length - offset >= CountByteMaxim)
             {
                 secondaryVal = Convert.GetFloat(data, offset);
                 offset += 4;

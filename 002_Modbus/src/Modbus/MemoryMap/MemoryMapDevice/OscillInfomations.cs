@@ -601,9 +601,9 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         {
             bool isValid = false;
             UInt64 timein = 0;
-            // A shorter array leaves isValid false and ends in the same exception as an
+            // Fewer bytes from offset leave isValid false and end in the same exception as an
             // out-of-range header.
-            if (data.Length >= CountByteOscillograms)
+            if (data.Length - offset >= CountByteOscillograms)
             {
 
                 // Fields are read in a fixed order, with offset advanced after each: 8-byte time,
