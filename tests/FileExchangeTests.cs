@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Modbus.MemoryMap;
+using Modbus.MemoryMap.MemoryMapDevice;
 using Modbus.ModbusClientNS;
 using Xunit;
 
@@ -60,7 +61,6 @@ namespace Iris.Tests
             var map = MapOf(stub);
 
             Assert.Equal((ushort)3, map.ReadCountOscill());
-            // The map asks for more records at a time than exist; the device sends those it has.
             var list = map.GetOscillsList(3, 0);
             Assert.Equal(new ushort[] { 1, 2, 3 }, list.Select(o => o.oscNum));
             Assert.Equal(oscillograms.Select(o => (uint)o.Length), list.Select(o => o.sizeFile));
@@ -88,6 +88,16 @@ namespace Iris.Tests
         public void Oscillograms_OverRtu()
         {
             ListsAndDownloadsOscillograms(true, 0x1A);
+        }
+
+        [Fact]
+        public void OscillogramList_HoldsTheRecordsAskedFor()
+        {
+            foreach (int id in new[] { 0x1A, 0x1C, 0x1D, 0x1E, 0x1F, 0x23 })
+            {
+                using var stub = Device(false, id);
+                Assert.Equal(new ushort[] { 1, 2 }, MapOf(stub).GetOscillsList(2, 0).Select(o => o.oscNum));
+            }
         }
 
         [Fact]
@@ -137,6 +147,14 @@ namespace Iris.Tests
             // 250 bytes do not fit one frame: the device answers with status 0x80 and the rest is
             // fetched with subfunction 0xF1.
             Assert.Equal(rs485, map.GetSettingsRs485());
+
+            // Through the service address 249 the rest is fetched from 249 too, though the map's
+            // own address (7 here) gets no answer.
+            var service = new MMIris120();
+            service.modbusTransport.SetSerial(stub.Transport(), 7);
+            byte id = map.OpenFile(1, "/OSC/1.osc")[0];
+            byte[] block = service.GetBlockFile(id, 0, 250, true);
+            Assert.Equal(oscillograms[0].Take(250), block.Skip(block.Length - 250));
         }
     }
 }

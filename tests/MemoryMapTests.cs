@@ -129,6 +129,24 @@ namespace Iris.Tests
         }
 
         [Fact]
+        public void IrisNinja_RunOverASkippedRegisterKeepsItsWidth()
+        {
+            using var stub = AddressedDevice();
+            // 771 holds no setting: the dummy stands for it inside one run of registers.
+            var ids = new[] { IrisNinjaIdUst.NINJA_ID_SET_SYS_COLOR, IrisNinjaIdUst.NINJA_ID_SET_SYS_OSC,
+                IrisNinjaIdUst.NINJA_ID_SET_dummy, IrisNinjaIdUst.NINJA_ID_SET_SYS_time_2, IrisNinjaIdUst.NINJA_ID_SET_SYS_time_lpress };
+            Assert.Equal(new[] { 769, 770, 0, 772, 773 }, Map<MMIrisNinja>(stub).GetUstsAnyAddr(ids));
+        }
+
+        [Fact]
+        public void Iris_UnsetProductionDateReadsAsFirstOfJanuary()
+        {
+            using var stub = AddressedDevice();
+            stub.Registers[259] = stub.Registers[260] = 0;
+            Assert.Equal(new DateTime(2000, 1, 1), Map<MMIris>(stub).GetDateTimeProductionDevice());
+        }
+
+        [Fact]
         public void OscillInfomations_ParsesRecord()
         {
             var record = new byte[21];

@@ -99,6 +99,33 @@ namespace Iris.Tests
         }
 
         [Fact]
+        public void MapsWithoutAnAnswer_GiveNullZeroOrFalse()
+        {
+            // No transport: every request gets no answer.
+            foreach (var map in new MMBaseDevice[] { new MMIris(), new MMIrisBase(), new MMIris120(), new MMIrisSopt() })
+            {
+                Assert.Equal(new object[] { null, null, null, null }, new object[] { map.GetBOS(), map.GetDiods(), map.GetBIS(), map.GetAdcChanelData(0) });
+                Assert.False(map.SetFileConfiguration(new byte[10]));
+            }
+            Assert.Equal((0, 0, 0, 0), (new MMIris().GetId(), new MMIris().GetSerialNum(), new MMIrisBase().GetId(), new MMIrisBase().GetSerialNum()));
+            Assert.Null(new MMIrisBase().GetPO(out _));
+            Assert.Null(new MMIrisBase().GetPOOsc());
+            foreach (var map in new MMBaseDevice[] { new MMIrisO2(), new MMIrisNinja() })
+                Assert.Equal((null, -1), (map.GetSettings(), map.GetDurationOsc()));
+            var lutik = new MMLutik();
+            Assert.Equal(new object[] { null, null, null, null, null }, new object[] { lutik.GetDO(), lutik.GetBOS(), lutik.GetDiods(), lutik.GetBIS(), lutik.GetAdcChanelData(0) });
+            Assert.False(lutik.SetFileConfiguration(new byte[10]));
+            Assert.Equal(0, lutik.GetId());
+
+            // A connected port that nothing answers.
+            using var pty = new DeviceStub();
+            pty.StartSocat();
+            var o2 = new MMIrisO2();
+            o2.modbusTransport.SetSerial(pty.Transport(), 1);
+            Assert.Equal(0, o2.GetId());
+        }
+
+        [Fact]
         public void CheckDeviceAndSetHandlePort_LeaveTheModelsMap()
         {
             foreach (var (id, shift) in new[] { (0x1D, 0), (0x1A, 0xB000) })
@@ -129,6 +156,11 @@ namespace Iris.Tests
             SetFloat(stub, 1792 + 2 * 3, 220.5f);
             Assert.Equal(220.5f, map.GetAOSSecondary()[3]);
 
+            // Firmware version: 5, 5 and 6 bits, then the revision word.
+            stub.Registers[261] = (1 << 11) | (17 << 6) | 3;
+            stub.Registers[262] = 4;
+            Assert.Equal("1.17.3.4", map.GetVersionPO());
+
             // Settings: one- and two-register ones read back; a cos-phi lower bound above its
             // upper bound is refused.
             Assert.True(map.SetUst((int)Iris120IdUst.IRIS120_ID_SET_md, 3));
@@ -156,6 +188,11 @@ namespace Iris.Tests
             Assert.True(map.GetDO()[1]);
             map.SetPoFlag(3, true);
             Assert.True(map.GetFlagPO()[3]);
+            // Flags 16 and up sit in the next register, which is the only one written.
+            map.SetPoFlag(18, true);
+            map.SetOscPoFlag(17, true);
+            Assert.Equal(new[] { true, true }, new[] { map.GetFlagPO()[3], map.GetFlagPO()[18] });
+            Assert.True(map.GetFlagOscPO()[17]);
 
             // Maximeter 0: secondary, primary, then seconds since 1970.
             int maxAddr = map.ADDR_MAXIM;
@@ -168,9 +205,18 @@ namespace Iris.Tests
             Assert.Equal(3000f, maximetr.primaryVal);
             Assert.Equal(new DateTime(2020, 1, 1, 0, 0, 0, DateTimeKind.Utc), maximetr.dateTime);
 
-            // Calibration coefficient.
+            // Calibration coefficient; the temperature offset lands where the channel's settings
+            // read it, after its range tables.
             Assert.True(map.SetKoef(2, 0.75f));
             Assert.Equal(0.75f, map.GetKoef(2));
+            float rangeK = map.GetAdcChanelSetting(5).Ranges[4].KoefK;
+            Assert.True(map.SetKoefT(0, 1.25f));
+            var chanel5 = map.GetAdcChanelSetting(5);
+            Assert.Equal(1.25f, chanel5.OffsetAdcT);
+            Assert.Equal(BitConverter.SingleToInt32Bits(rangeK), BitConverter.SingleToInt32Bits(chanel5.Ranges[4].KoefK));
+
+            // A name of more bytes than the twelve it has is cut, not refused.
+            Assert.True(map.SetBluetothName("Подстанция-12"));
 
             // Ethernet module: version, slot and serial number.
             stub.Registers[0x910] = (1 << 11) | (2 << 6) | 3;
@@ -207,6 +253,37 @@ namespace Iris.Tests
         }
 
         [Fact]
+        public void MapOfIrisSopt_FastSettingsAndTemperatureOffset()
+        {
+            using var stub = Device(false, 0x23);
+            var map = (MMIrisSopt)OpenMap(stub);
+
+            // The block from 0x0315 starts with the password; every register holds its address.
+            var transport = map.modbusTransport.SerialPortActive;
+            int[] fast = map.GetFastSettings(ref transport, 1);
+            Assert.Equal(new[] { 0x315, 0x316, 0x317, 0x318 },
+                IrisSoptUst.s_pSETTINGS_0x0315_.Select(id => fast[(int)id]));
+
+            float rangeK = map.GetAdcChanelSetting(5).Ranges[4].KoefK;
+            Assert.True(map.SetKoefT(5, 1.25f));
+            Assert.True(map.SetKoefTransformT(5, 0.5f));
+            var chanel5 = map.GetAdcChanelSetting(5);
+            Assert.Equal((1.25f, 0.5f), (chanel5.OffsetAdcT, chanel5.KuT));
+            Assert.Equal(BitConverter.SingleToInt32Bits(rangeK), BitConverter.SingleToInt32Bits(chanel5.Ranges[4].KoefK));
+        }
+
+        [Fact]
+        public void MapOfIrisO2_SwitchesAnOutputOnAndOff()
+        {
+            using var stub = Device(false, 0x1E);
+            var map = OpenMap(stub);
+            map.SetDo(2, true);
+            Assert.Equal(4, stub.Registers[0x131]);
+            map.SetDo(2, false);
+            Assert.Equal(0, stub.Registers[0x131]);
+        }
+
+        [Fact]
         public void Lutik_ReadsAndWritesTheDevice()
         {
             using var stub = Device(false, 0);
@@ -223,6 +300,7 @@ namespace Iris.Tests
             Assert.True(lutik.SetKoef(1, 2.5f));
             Assert.Equal(2.5f, Modbus.Utility.Convert.GetFloat(
                 stub.Registers.Skip(0x14E0 + 128).Take(2).SelectMany(r => new[] { (byte)(r >> 8), (byte)r }).ToArray(), 0));
+            Assert.Equal(2.5f, lutik.GetAdcChanelSetting(1).OffsetAdc);
         }
 
         [Fact]
