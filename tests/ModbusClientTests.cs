@@ -191,7 +191,8 @@ namespace Iris.Tests
             // Flags 16 and up sit in the next register, which is the only one written.
             map.SetPoFlag(18, true);
             map.SetOscPoFlag(17, true);
-            Assert.Equal(new[] { true, true }, new[] { map.GetFlagPO()[3], map.GetFlagPO()[18] });
+            bool[] flags = map.GetFlagPO();
+            Assert.Equal(new[] { true, true }, new[] { flags[3], flags[18] });
             Assert.True(map.GetFlagOscPO()[17]);
 
             // Maximeter 0: secondary, primary, then seconds since 1970.
