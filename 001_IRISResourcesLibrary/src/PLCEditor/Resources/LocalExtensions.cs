@@ -19,9 +19,9 @@ namespace PLCEditor.Resources
             {
                 parent = VisualTreeHelper.GetParent(parent);
 
-                if (parent is Window)
+                if (parent is Window window)
                 {
-                    action.Invoke(parent as Window);
+                    action.Invoke(window);
                     return;
                 }
             }
@@ -45,8 +45,7 @@ namespace PLCEditor.Resources
 
         public static IntPtr GetWindowHandle(this Window window)
         {
-            WindowInteropHelper h = new WindowInteropHelper(window);
-            return h.Handle;
+            return new WindowInteropHelper(window).Handle;
         }
     }
 }
