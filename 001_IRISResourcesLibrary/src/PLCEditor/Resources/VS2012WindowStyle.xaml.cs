@@ -162,19 +162,19 @@ namespace PLCEditor.Resources
                     {
                         w.BeginInit();
 
-                        const double ratio = 40; // controls the distance to border on x-position, increasing means the left border is closer to the mouse cursor after re-size
+                        const double margin = 40; // controls the distance to border on x-position, increasing means the left border is closer to the mouse cursor after re-size
 
                         var pos = e.MouseDevice.GetPosition(w);
-                        var xDistancePre = Math.Max(w.ActualWidth - 2 * ratio, ratio);
+                        var xDistancePre = Math.Max(w.ActualWidth - 2 * margin, margin);
                         w.WindowState = WindowState.Normal;
 
-                        var xDistancePost = Math.Max(w.ActualWidth - 2 * ratio, ratio);
+                        var xDistancePost = Math.Max(w.ActualWidth - 2 * margin, margin);
 
 
                         // E.g. the cursor is at 500 on a 1920-wide window restored to 800: pre
                         // 1840, post 720, Left = 460 * (1 - 720/1840) = 280. The cursor ends 220
                         // in, a quarter of the way along as before.
-                        w.Left = (pos.X - ratio) * (1 - (xDistancePost / xDistancePre));
+                        w.Left = (pos.X - margin) * (1 - (xDistancePost / xDistancePre));
 
                         w.Top = -7;
 
