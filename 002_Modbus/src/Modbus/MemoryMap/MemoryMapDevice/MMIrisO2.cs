@@ -415,8 +415,8 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             int addrMb = 0x0131;
             // This is the number of registers needed to hold bit numDo. For example, numDo 2 gives
             // 1 register and numDo 16 gives 2.
-            double tteemmpp = Math.Ceiling((numDo + 1) / (double)16);
-            ushort[] data = new ushort[(int)(tteemmpp == 0 ? 1 : tteemmpp)]; //если будет добавлена информация о кнопках, то эту часть нужно будет изменить
+            double regCount = Math.Ceiling((numDo + 1) / (double)16);
+            ushort[] data = new ushort[(int)(regCount == 0 ? 1 : regCount)]; //если будет добавлена информация о кнопках, то эту часть нужно будет изменить
             if (val)
                 data[numDo / 16] |= (ushort)(1 << (numDo % 16));
 

@@ -1089,9 +1089,9 @@ public class MMIrisSopt : MMBaseDevice
         bool[] res = new bool[COUNT_DI];
         int addr = 304;
         // All 15 inputs fit in one register; bit i is input i.
-        var asd = Math.Ceiling(COUNT_DI / (double)16);
+        var regCount = Math.Ceiling(COUNT_DI / (double)16);
         byte[] resp = modbusTransport.SendRequest(
-            MB_Functions.MB_READ_HOLDING_REGISTERS, (ushort)addr, (int)asd, null); // на самом деле 16 бит
+            MB_Functions.MB_READ_HOLDING_REGISTERS, (ushort)addr, (int)regCount, null); // на самом деле 16 бит
         if (resp == null)
         {
             return null;
@@ -2177,10 +2177,10 @@ public class MMIrisSopt : MMBaseDevice
                 var cntIdx = (ushort)(idxBaseOscil + cnt);
                 // Fewer than 5 remaining records are asked for as they are; the loop ends on the
                 // count of records received.
-                var asd = ((count - cnt) / 5) == 0 ? (ushort)(count - cnt) : (ushort)5;
+                var oscCount = ((count - cnt) / 5) == 0 ? (ushort)(count - cnt) : (ushort)5;
 
                 var idxOsc = Utility.Convert.GetByte(cntIdx);
-                var cntOsc = Utility.Convert.GetByte(asd);
+                var cntOsc = Utility.Convert.GetByte(oscCount);
                 var data = new byte[4];
 
                 data[0] = idxOsc[0];
