@@ -19,8 +19,7 @@ namespace Modbus.MemoryMap
     {
         #region Константы
         /// <summary>
-        /// Fixed bus addresses. 247 is also used directly as a literal in the GetEth_/SetEth_
-        /// methods.
+        /// Fixed bus addresses.
         /// </summary>
         public const int ETH_BACKPACK_MODBUS_ADDR = 247;
         public const int T113_MODBUS_ADDR = 250;
@@ -1467,7 +1466,7 @@ namespace Modbus.MemoryMap
             // The add-on Ethernet module answers at the fixed bus address 247
             // (ETH_BACKPACK_MODBUS_ADDR). Its serial number takes two registers right after the id
             // register.
-            byte[] response = modbusTransport.SendRequestAddr(247, MB_Functions.MB_READ_HOLDING_REGISTERS, (ushort)(ADDR_ID_DEVICE + 0x01), 0x02);
+            byte[] response = modbusTransport.SendRequestAddr(ETH_BACKPACK_MODBUS_ADDR, MB_Functions.MB_READ_HOLDING_REGISTERS, (ushort)(ADDR_ID_DEVICE + 0x01), 0x02);
 
             // A null response is passed to GetDWord as it is; nothing here checks it.
             return Utility.Convert.GetDWord(response, 0);
@@ -1478,7 +1477,7 @@ namespace Modbus.MemoryMap
             // The 32-bit serial number is split into two registers and written at the same address
             // GetEth_SerialNum reads.
             ushort[] data = Utility.Convert.GetWords(SerialNum);
-            modbusTransport.SendRequestAddr(247, MB_Functions.MB_WRITE_MULTIPLE_REGISTERS, (ushort)(ADDR_ID_DEVICE + 0x01), data.Length, data);
+            modbusTransport.SendRequestAddr(ETH_BACKPACK_MODBUS_ADDR, MB_Functions.MB_WRITE_MULTIPLE_REGISTERS, (ushort)(ADDR_ID_DEVICE + 0x01), data.Length, data);
         }
 
         public virtual DateTime GetEth_DateTimeProductionDevice()
@@ -1486,7 +1485,7 @@ namespace Modbus.MemoryMap
             // The production date takes two registers at 0x0103 on the Ethernet module at address
             // 247.
             ushort ADDR_DATE_TIME_PRODUCTION = 0x0100 + 0x03;
-            byte[] dateTimeProductionDevice = modbusTransport.SendRequestAddr(247, MB_Functions.MB_READ_HOLDING_REGISTERS, ADDR_DATE_TIME_PRODUCTION, 2);
+            byte[] dateTimeProductionDevice = modbusTransport.SendRequestAddr(ETH_BACKPACK_MODBUS_ADDR, MB_Functions.MB_READ_HOLDING_REGISTERS, ADDR_DATE_TIME_PRODUCTION, 2);
 
             if (dateTimeProductionDevice == null)
                 return default(DateTime);
@@ -1536,7 +1535,7 @@ namespace Modbus.MemoryMap
             ushort[] writeDateData = new ushort[2];
             writeDateData[0] = (ushort)Utility.Convert.GetWord(data, 0);
             writeDateData[1] = (ushort)Utility.Convert.GetWord(data, 2);
-            modbusTransport.SendRequestAddr(247, MB_Functions.MB_WRITE_MULTIPLE_REGISTERS, ADDR_DATE_TIME_PRODUCTION, 2, writeDateData);
+            modbusTransport.SendRequestAddr(ETH_BACKPACK_MODBUS_ADDR, MB_Functions.MB_WRITE_MULTIPLE_REGISTERS, ADDR_DATE_TIME_PRODUCTION, 2, writeDateData);
         }
 
         public virtual bool SetEth_AccessAll()
@@ -1545,7 +1544,7 @@ namespace Modbus.MemoryMap
             ushort[] data = new ushort[1] { 0x80F7 };
             // The password goes to the same register as SetAccess, but on the Ethernet module at
             // address 247. Returns true without looking at the reply.
-            modbusTransport.SendRequestAddr(247, MB_Functions.MB_WRITE_SINGLE_REGISTER, ADDR_PASS, 0x01, data);
+            modbusTransport.SendRequestAddr(ETH_BACKPACK_MODBUS_ADDR, MB_Functions.MB_WRITE_SINGLE_REGISTER, ADDR_PASS, 0x01, data);
             return true;
         }
 
