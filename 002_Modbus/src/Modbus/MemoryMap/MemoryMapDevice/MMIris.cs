@@ -7,6 +7,7 @@ using System.IO;
 using System.Security.Cryptography;
 
 using Modbus.ModbusClient.MemoryMapDevice;
+using Modbus.ModbusClientNS;
 
 namespace Modbus.MemoryMap.MemoryMapDevice
 {
@@ -71,7 +72,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         public MMIris()
             : base()
         {
-            idDevice_ = 26;
+            idDevice_ = (uint)MemoryMapId.MB_ID_IRIS;
         }
 
 

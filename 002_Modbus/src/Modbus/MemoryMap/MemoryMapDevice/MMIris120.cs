@@ -5,6 +5,7 @@ using IrisTransport;
 
 using Modbus.Utility;
 using Modbus.ModbusClient.MemoryMapDevice;
+using Modbus.ModbusClientNS;
 
 using Convert = Modbus.Utility.Convert;
 
@@ -44,7 +45,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             };
         public MMIris120() : base()
         {
-            this.idDevice_ = 29;
+            this.idDevice_ = (uint)MemoryMapId.MB_ID_IRIS120;
         }
 
         #region Получение данных

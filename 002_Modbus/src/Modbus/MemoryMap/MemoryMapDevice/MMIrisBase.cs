@@ -1,5 +1,6 @@
 using IrisTransport;
 using Modbus.ModbusClient.MemoryMapDevice;
+using Modbus.ModbusClientNS;
 using Modbus.Utility;
 using System;
 using System.Collections.Generic;
@@ -103,7 +104,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public MMIrisBase() : base()
         {
-            idDevice_ = 31;
+            idDevice_ = (uint)MemoryMapId.MB_ID_IRIS_BASE;
         }
 
 

@@ -1,3 +1,5 @@
+using Modbus.ModbusClientNS;
+
 namespace Modbus.MemoryMap.MemoryMapDevice
 {
     /// <summary>
@@ -7,7 +9,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
     {
         public MMIrisDin()
         {
-            idDevice_ = 0x21;
+            idDevice_ = (uint)MemoryMapId.MB_ID_IRIS_DIN;
         }
     }
 }

@@ -1,5 +1,6 @@
 using IrisTransport;
 using Modbus.ModbusClient.MemoryMapDevice;
+using Modbus.ModbusClientNS;
 using System;
 using System.Collections.Generic;
 
@@ -38,7 +39,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
 		public MMIrisNinja()
 		{
-			idDevice_ = 28u;
+			idDevice_ = (uint)MemoryMapId.MB_ID_NINJA;
 			BASE_ADDR_AOS_ADC = 1536;
 			BASE_ADDR_AOS_SECONDARY = 1536;
 		}

@@ -1,4 +1,5 @@
 using Modbus.ModbusClient.MemoryMapDevice;
+using Modbus.ModbusClientNS;
 using Modbus.Utility;
 using Convert = Modbus.Utility.Convert;
 using IrisTransport;
@@ -27,7 +28,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public MMIrisO2() : base()
         {
-            idDevice_ = 30u;
+            idDevice_ = (uint)MemoryMapId.MB_ID_IRIS_O2;
             // The ADC data and the secondary analog values are read from the same base address.
             BASE_ADDR_AOS_ADC = 1536;
             BASE_ADDR_AOS_SECONDARY = 1536;

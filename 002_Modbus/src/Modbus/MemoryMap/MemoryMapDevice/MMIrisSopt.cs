@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading;
 using IrisTransport;
 using Modbus.ModbusClient.MemoryMapDevice;
+using Modbus.ModbusClientNS;
 using Modbus.Utility;
 using Convert = Modbus.Utility.Convert;
 
@@ -55,7 +56,7 @@ public class MMIrisSopt : MMBaseDevice
 
     public MMIrisSopt()
     {
-        idDevice_ = 35;
+        idDevice_ = (uint)MemoryMapId.MB_ID_IRIS_SOPT;
     }
     public override ushort GetId()
     {
