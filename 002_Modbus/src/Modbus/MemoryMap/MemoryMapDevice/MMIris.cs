@@ -2334,7 +2334,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         // Получить настройки RS485
         public override byte[] GetSettingsRs485()
         {
-            UInt16 adr = 0xFA;
+            UInt16 adr = (UInt16)mbuf65_SubfunctionCode.MBUF65_SC_READ_RS485_PARAMETERS;
             byte[] len = { 0 };
 
             return modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65,
@@ -2346,7 +2346,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         // Получить настройки USB
         public override byte[] GetSettingsUsb()
         {
-            UInt16 adr = 0xFA;
+            UInt16 adr = (UInt16)mbuf65_SubfunctionCode.MBUF65_SC_READ_RS485_PARAMETERS;
             byte[] len = { 1 };
 
             return modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65,
@@ -2358,7 +2358,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         // Задать настройки USB/RS485
         public override byte[] SetSettingsRs485Usb(byte[] settings)
         {
-            UInt16 adr = 0xFB;
+            UInt16 adr = (UInt16)mbuf65_SubfunctionCode.MBUF65_SC_WRITE_RS485_PARAMETERS;
 
             return modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65,
                       adr,
@@ -2380,7 +2380,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public override byte[] GetDevInfo(byte[] listParam)
         {
-            UInt16 idFun = 0xFE;
+            UInt16 idFun = (UInt16)mbuf65_SubfunctionCode.MBUF65_SC_GET_DEVICE_INFO;
 
             byte[] res = modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65,
                       idFun,
@@ -2393,7 +2393,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         // Перезагрузить в бутлоадер.
         public override bool RebootToBootloader()
         {
-            UInt16 adr = 0x0003;
+            UInt16 adr = (UInt16)mbuf65_SubfunctionCode.MBUF65_SC_UPDATE_FIRMWARE;
 
             modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65,
                       adr,
@@ -2554,7 +2554,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         // Получить количество осциллограмм без сброса
         public override ushort? ReadCountOscill()
         {
-            UInt16 adr = 0x0015;
+            UInt16 adr = (UInt16)mbuf65_SubfunctionCode.MBUF65_SC_GET_NUMBER_OF_OSCILLOGRAMS;
 
             byte[] data = modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65,
                       adr,
@@ -2571,7 +2571,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         {
             List<OscillInfomations> result = new List<OscillInfomations>();
 
-            UInt16 adr = 0x0016;
+            UInt16 adr = (UInt16)mbuf65_SubfunctionCode.MBUF65_SC_GET_OSCILLOGRAM_INFO;
             UInt16 numOscill = 0;
 
             while (count > numOscill)
@@ -2617,7 +2617,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         //Открыть файл или папку
         public override byte[] OpenFile(byte typeOpen, string pathFile, bool isSpec = false, int timeoutMs = 5000)
         {
-            UInt16 adr = 0x001F;
+            UInt16 adr = (UInt16)mbuf65_SubfunctionCode.MBUF65_SC_OPEN_FILE;
             byte[] pathFileBuf = Encoding.ASCII.GetBytes(pathFile);
 
             byte[] buf = new byte[1 + pathFileBuf.Length + 1];
@@ -2644,7 +2644,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         // Закрыть файл
         public override byte[] CloseFile(byte id, bool isSpec = false)
         {
-            UInt16 adr = 0x0022;
+            UInt16 adr = (UInt16)mbuf65_SubfunctionCode.MBUF65_SC_CLOSE_FILE;
             byte[] buf = new byte[1] { id };
 
             if (isSpec)
@@ -2666,7 +2666,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         /// </summary>
         public override byte[] GetBlockFile(byte id, int offset, byte lenghtData, bool isSpec = false)
         {
-            UInt16 adr = 0x0021;
+            UInt16 adr = (UInt16)mbuf65_SubfunctionCode.MBUF65_SC_READ_FILE;
             byte[] buf = new byte[6];
             buf[0] = id;
 
@@ -2725,7 +2725,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         //Запись фрагмента файла в указанную ячейку памяти
         public override byte[] SetBlockFile(byte id, int offset, byte[] data, int lenghtData, bool isSpec = false)
         {
-            UInt16 adr = 0x0020;
+            UInt16 adr = (UInt16)mbuf65_SubfunctionCode.MBUF65_SC_WRITE_FILE;
 
             byte[] buf = new byte[5 + lenghtData];
             buf[0] = id;
@@ -2832,7 +2832,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         /// </summary>
         public override byte[] ApplyFileConfig(byte typeApply = 0)
         {
-            UInt16 adr = 36;
+            UInt16 adr = (UInt16)mbuf65_SubfunctionCode.MBUF65_SC_APPLY_PROJECT;
             byte[] buf = new byte[1] { typeApply };
 
             return modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65,

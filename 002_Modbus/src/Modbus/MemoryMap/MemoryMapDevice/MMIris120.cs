@@ -2507,7 +2507,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public override byte[] GetSettingsRs485()
         {
-            ushort addrFunc = 0x00FA;
+            ushort addrFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_READ_RS485_PARAMETERS;
 
             byte[] data = new byte[1];
             data[0] = 0x00;
@@ -2523,7 +2523,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public override byte[] GetSettingsUsb()
         {
-            ushort addrFunc = 0x00FA;
+            ushort addrFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_READ_RS485_PARAMETERS;
 
             byte[] data = new byte[1];
             data[0] = 0x01;
@@ -2539,7 +2539,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public override byte[] SetSettingsRs485Usb(byte[] settings)
         {
-            ushort addrFunc = 0x00FB;
+            ushort addrFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_WRITE_RS485_PARAMETERS;
             return modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65,
                 addrFunc,
                 settings.Length,
@@ -2563,7 +2563,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         /// </summary>
         public override byte[] GetDevInfo(byte[] listParam)
         {
-            ushort addrFunc = 0x00FE;
+            ushort addrFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_GET_DEVICE_INFO;
             return modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65,
                 addrFunc,
                 listParam.Length,
@@ -2574,7 +2574,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public override bool RebootToBootloader()
         {
-            ushort addrFunc = 3;
+            ushort addrFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_UPDATE_FIRMWARE;
             modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65,
                 addrFunc,
                 0,
@@ -2712,7 +2712,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public override ushort? ReadCountOscill()
         {
-            ushort addrFunc = 21;
+            ushort addrFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_GET_NUMBER_OF_OSCILLOGRAMS;
             byte[] res = modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65,
                 addrFunc,
                 0,
@@ -2730,7 +2730,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             System.Collections.Generic.List<OscillInfomations> listOscill = new System.Collections.Generic.List<OscillInfomations>();
             try
             {
-                ushort addrFunc = 22;
+                ushort addrFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_GET_OSCILLOGRAM_INFO;
                 ushort readCount = 0;
                 while (count > readCount)
                 {
@@ -2781,7 +2781,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public override byte[] OpenFile(byte typeOpen, string pathFile, bool isSpec = false, int timeoutMs = 5000)
         {
-            ushort addrFunc = 31;
+            ushort addrFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_OPEN_FILE;
             byte[] path = System.Text.Encoding.ASCII.GetBytes(pathFile);
             byte[] data = new byte[1 + path.Length + 1];
             data[0] = typeOpen;
@@ -2799,7 +2799,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public override byte[] CloseFile(byte id, bool isSpec = false)
         {
-            ushort addrFunc = 34;
+            ushort addrFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_CLOSE_FILE;
             byte[] data = new byte[1];
             data[0] = id;
 
@@ -2813,7 +2813,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public override byte[] GetBlockFile(byte id, int offset, byte lenghtData, bool isSpec = false)
         {
-            ushort addrFunc = 33;
+            ushort addrFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_READ_FILE;
             byte[] data = new byte[6];
             data[0] = id;
             byte[] offsetBytes = Convert.GetByte(offset);
@@ -2870,7 +2870,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public override byte[] SetBlockFile(byte id, int offset, byte[] data, int lenghtData, bool isSpec = false)
         {
-            ushort addrFunc = 32;
+            ushort addrFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_WRITE_FILE;
             byte[] sendpack = new byte[5 + lenghtData];
             sendpack[0] = id;
             Array.Copy(Convert.GetByte(offset), 0, sendpack, 1, 4);
@@ -2950,7 +2950,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public override byte[] ApplyFileConfig(byte typeApply = 0)
         {
-            ushort addrFunc = 36;
+            ushort addrFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_APPLY_PROJECT;
             byte[] data = new byte[1];
             data[0] = typeApply;
 

@@ -2510,7 +2510,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         /// </summary>
         public override byte[] GetSettingsRs485()
         {
-            ushort userFunc = 250;
+            ushort userFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_READ_RS485_PARAMETERS;
             byte[] buff = new byte[1];
             buff[0] = 0;
 
@@ -2531,7 +2531,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         /// </summary>
         public override byte[] GetSettingsUsb()
         {
-            ushort userFunc = 250;
+            ushort userFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_READ_RS485_PARAMETERS;
             byte[] buff = new byte[1];
             buff[0] = 1;
 
@@ -2550,7 +2550,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         /// </summary>
         public override byte[] SetSettingsRs485Usb(byte[] settings)
         {
-            ushort userFunc = 251;
+            ushort userFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_WRITE_RS485_PARAMETERS;
 
             return modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65,
                                                    userFunc,
@@ -2570,7 +2570,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public override byte[] GetDevInfo(byte[] listParam)
         {
-            ushort userFunc = 254;
+            ushort userFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_GET_DEVICE_INFO;
 
             return modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65,
                                                   userFunc,         //регистр слейва
@@ -2582,7 +2582,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public override bool RebootToBootloader()
         {
-            ushort userFunc = 3;
+            ushort userFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_UPDATE_FIRMWARE;
             modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65,
                                                 userFunc,         //регистр слейва
                                                0,                                                    //длина запроса
@@ -2767,7 +2767,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         /// <returns>количество осциллограм</returns>
         public override UInt16? ReadCountOscill()
         {
-            ushort userFunc = 21;
+            ushort userFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_GET_NUMBER_OF_OSCILLOGRAMS;
             var tmpData = modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65, userFunc, 0, null, 1000, 2);
 
             if (tmpData == null) return null;
@@ -2781,7 +2781,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             var oscillList = new List<OscillInfomations>();
             try
             {
-                ushort userFunc = 22;
+                ushort userFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_GET_OSCILLOGRAM_INFO;
                 ushort readOscCount = 0;
                 // Records are requested in groups from idxBaseOscil + readOscCount. Each reply is
                 // split into 21-byte records, and readOscCount advances by the number of records
@@ -2839,7 +2839,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         }
         public override byte[] OpenFile(byte typeOpen, string pathFile, bool isSpec = false, int timeoutMs = 5000)
         {
-            ushort userFunc = 31;
+            ushort userFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_OPEN_FILE;
             var fileByteName = System.Text.Encoding.ASCII.GetBytes(pathFile);
             // The request is the open type byte, then the ASCII path, then a terminating zero
             // byte.
@@ -2861,7 +2861,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public override byte[] CloseFile(byte id, bool isSpec = false)
         {
-            ushort userFunc = 34;
+            ushort userFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_CLOSE_FILE;
             byte[] buff = new byte[1];
             buff[0] = id;
 
@@ -2874,7 +2874,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         }
         public override byte[] GetBlockFile(byte id, int offset, byte lenghtData, bool isSpec = false)
         {
-            ushort userFunc = 33;        //функция чтения
+            ushort userFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_READ_FILE;        //функция чтения
             // The request is the file id, then a 4-byte offset, then the chunk length.
             byte[] buff = new byte[6];
             buff[0] = id;
@@ -2939,7 +2939,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public override byte[] SetBlockFile(byte id, int offset, byte[] data, int lenghtData, bool isSpec = false)
         {
-            ushort userFunc = 32;
+            ushort userFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_WRITE_FILE;
             // The request is the file id, a 4-byte offset, then lenghtData bytes of data.
             byte[] buff = new byte[(1 + 4) + lenghtData];
             buff[0] = id;
@@ -3043,7 +3043,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public override byte[] ApplyFileConfig(byte typeApply = 0)
         {
-            ushort userFunc = 36;
+            ushort userFunc = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_APPLY_PROJECT;
             byte[] buff = new byte[1];
             buff[0] = typeApply;
 

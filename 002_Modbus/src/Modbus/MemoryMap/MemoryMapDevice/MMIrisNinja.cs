@@ -462,7 +462,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 		public override List<OscillInfomations> GetOscillsList(ushort count, ushort idxBaseOscil, bool isNewVer = false, List<string> DiNameList = null)
 		{
 			List<OscillInfomations> list = new List<OscillInfomations>();
-			ushort funcNum = 22;
+			ushort funcNum = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_GET_OSCILLOGRAM_INFO;
 			ushort numOscill = 0;
 			while (count > numOscill)
 			{

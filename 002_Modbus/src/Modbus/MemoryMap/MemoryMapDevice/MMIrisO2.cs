@@ -357,7 +357,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
             // The payload is the start index and then the count, two bytes each.
             const int infosCountForTransaction = 10;
 
-            ushort OscillSaveInfo = 22;
+            ushort OscillSaveInfo = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_GET_OSCILLOGRAM_INFO;
 
             int k = 0;
             while (count > k)

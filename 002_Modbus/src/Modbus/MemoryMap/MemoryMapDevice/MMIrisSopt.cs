@@ -1985,7 +1985,7 @@ public class MMIrisSopt : MMBaseDevice
 
     public override byte[] GetSettingsRs485() //возвращает настройки RS485
     {
-        ushort idCmd = 0x00FA;
+        ushort idCmd = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_READ_RS485_PARAMETERS;
         byte[] content = new byte[1];
         content[0] = 0x00;
         return modbusTransport.SendRequest_fun65(
@@ -1993,7 +1993,7 @@ public class MMIrisSopt : MMBaseDevice
     }
     public override byte[] GetSettingsUsb() //возвращает настройки USB
     {
-        ushort idCmd = 0x00FA;
+        ushort idCmd = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_READ_RS485_PARAMETERS;
         byte[] content = new byte[1];
         content[0] = 0x01;
         return modbusTransport.SendRequest_fun65(
@@ -2001,7 +2001,7 @@ public class MMIrisSopt : MMBaseDevice
     }
     public override byte[] SetSettingsRs485Usb(byte[] settings) //устанавливает настройки RS485 и USB
     {
-        ushort idCmd = 0x00FB;
+        ushort idCmd = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_WRITE_RS485_PARAMETERS;
         return modbusTransport.SendRequest_fun65(
             MB_Functions.MB_USER_FUNCTION_65, idCmd, settings.Length, settings, 1000, 2);
     }
@@ -2015,14 +2015,14 @@ public class MMIrisSopt : MMBaseDevice
 
     public override byte[] GetDevInfo(byte[] listParam)
     {
-        ushort idCmd = 0x00FE;
+        ushort idCmd = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_GET_DEVICE_INFO;
         return modbusTransport.SendRequest_fun65(
             MB_Functions.MB_USER_FUNCTION_65, idCmd, listParam.Length, listParam, 1000, 2);
     }
 
     public override bool RebootToBootloader()
     {
-        ushort idCmd = 0x0003;
+        ushort idCmd = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_UPDATE_FIRMWARE;
         modbusTransport.SendRequest_fun65(
             MB_Functions.MB_USER_FUNCTION_65, idCmd, 0, null, 1000, 2);
         return true;
@@ -2157,7 +2157,7 @@ public class MMIrisSopt : MMBaseDevice
 
     public override ushort? ReadCountOscill()
     {
-        int code = 0x015;
+        int code = (int)mbuf65_SubfunctionCode.MBUF65_SC_GET_NUMBER_OF_OSCILLOGRAMS;
         byte[] resp = modbusTransport.SendRequest_fun65(
             MB_Functions.MB_USER_FUNCTION_65, (ushort)code, 0, null, 1000, 2);
         if (resp == null)
@@ -2171,7 +2171,7 @@ public class MMIrisSopt : MMBaseDevice
         List<OscillInfomations> oscillInfomations = new List<OscillInfomations>();
         try
         {
-            int code = 0x016;
+            int code = (int)mbuf65_SubfunctionCode.MBUF65_SC_GET_OSCILLOGRAM_INFO;
             ushort cnt = 0;
             while (count > cnt)
             {
@@ -2225,7 +2225,7 @@ public class MMIrisSopt : MMBaseDevice
 
     public override byte[] OpenFile(byte typeOpen, string pathFile, bool isSpec = false, int timeoutMs = 5000)
     {
-        int code = 0x01F;
+        int code = (int)mbuf65_SubfunctionCode.MBUF65_SC_OPEN_FILE;
         byte[] path = Encoding.ASCII.GetBytes(pathFile);
 
         // The request is the open type, the ASCII path, and a terminating zero byte.
@@ -2239,7 +2239,7 @@ public class MMIrisSopt : MMBaseDevice
 
     public override byte[] CloseFile(byte id, bool isSpec = false)
     {
-        int code = 0x022;
+        int code = (int)mbuf65_SubfunctionCode.MBUF65_SC_CLOSE_FILE;
         byte[] data = new byte[1];
         data[0] = id;
         return modbusTransport.SendRequest_fun65(
@@ -2255,7 +2255,7 @@ public class MMIrisSopt : MMBaseDevice
     /// <returns></returns>
     public override byte[] GetBlockFile(byte id, int offset, byte lenghtData, bool isSpec = false)
     {
-        int code = 0x21;
+        int code = (int)mbuf65_SubfunctionCode.MBUF65_SC_READ_FILE;
         byte[] data = new byte[6];
         data[0] = id;
         var offs = Utility.Convert.GetByte(offset);
@@ -2343,7 +2343,7 @@ public class MMIrisSopt : MMBaseDevice
         byte id, int offset, byte[] data, int lenghtData, bool isSpec = false
     )
     {
-        ushort code = 0x20;
+        ushort code = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_WRITE_FILE;
         byte[] dataSend = new byte[5 + lenghtData];
         dataSend[0] = id;
         Array.Copy(Utility.Convert.GetByte(offset), 0, dataSend, 1, 4);
@@ -2439,7 +2439,7 @@ public class MMIrisSopt : MMBaseDevice
     /// <param name="typeApply">0 – применить заданные настройки; 1 – создать бэкап и применить заданные настройки</param>
     public override byte[] ApplyFileConfig(byte typeApply = 0)
     {
-        ushort code = 0x24;
+        ushort code = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_APPLY_PROJECT;
         byte[] data = new byte[1];
         data[0] = typeApply;
         return modbusTransport.SendRequest_fun65(

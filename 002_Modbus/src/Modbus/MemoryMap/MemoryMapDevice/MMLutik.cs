@@ -501,7 +501,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         /// <returns></returns>
         public byte[] GetSettingsRs485()
         {
-            ushort addr = 0xFA;
+            ushort addr = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_READ_RS485_PARAMETERS;
 
             byte[] data = new byte[1];
             // The selector byte for function 65, sub-function 0xFA: 0 selects RS-485 and 1 selects
@@ -518,7 +518,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         /// <returns></returns>
         public byte[] GetSettingsUsb()
         {
-            ushort addr = 0xFA;
+            ushort addr = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_READ_RS485_PARAMETERS;
 
             byte[] data = new byte[1];
             data[0] = 0x01;
@@ -533,7 +533,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         /// <returns></returns>
         public byte[] SetSettingsRs485Usb(byte[] settings)
         {
-            ushort addrFun = 0xFB;
+            ushort addrFun = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_WRITE_RS485_PARAMETERS;
 
 
             // The settings bytes are passed through unchanged, with their length as the count.
@@ -606,7 +606,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         /// </summary>
         public byte[] GetDevInfo(byte[] listParam)
         {
-            ushort addrFun = 0xFE;
+            ushort addrFun = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_GET_DEVICE_INFO;
 
 
             return modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65, addrFun, listParam.Length, listParam, 1000, 2);
@@ -617,7 +617,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         /// </summary>
         public bool RebootToBootloader()
         {
-            ushort addrFun = 0x03;
+            ushort addrFun = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_UPDATE_FIRMWARE;
             // The response is not examined, and true is always returned.
             modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65, addrFun, 0, null, 1000, 2);
             return true;
@@ -695,7 +695,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public byte[] OpenFile(byte typeOpen, string pathFile)
         {
-            ushort addrFun = 0x1F;
+            ushort addrFun = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_OPEN_FILE;
             // ASCII encoding turns any non-ASCII character of the path into '?'.
             var b = System.Text.Encoding.ASCII.GetBytes(pathFile);
             byte[] data = new byte[1 + b.Length + 1];
@@ -709,7 +709,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
 
         public byte[] CloseFile(byte id)
         {
-            ushort addrFun = 0x22;
+            ushort addrFun = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_CLOSE_FILE;
             byte[] data = new byte[1];
             data[0] = id;
             return modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65, addrFun, data.Length, data, 1000, 2);
@@ -724,7 +724,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         /// <returns></returns>
         public byte[] SetBlockFile(byte id, int offset, byte[] data, int lenghtData)
         {
-            ushort addrFun = 0x20;
+            ushort addrFun = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_WRITE_FILE;
             // Layout is the handle, then 4 offset bytes, then the payload. A 235-byte block makes
             // a 240-byte request.
             byte[] dataN = new byte[5 + lenghtData];
@@ -811,7 +811,7 @@ namespace Modbus.MemoryMap.MemoryMapDevice
         /// <returns></returns>
         public byte[] ApplyFileConfig(byte typeApply = 0)
         {
-            ushort addrFun = 0x24;
+            ushort addrFun = (ushort)mbuf65_SubfunctionCode.MBUF65_SC_APPLY_PROJECT;
             byte[] data = new byte[1];
             data[0] = typeApply;
             return modbusTransport.SendRequest_fun65(MB_Functions.MB_USER_FUNCTION_65, addrFun, data.Length, data, 1000, 2);
