@@ -523,7 +523,7 @@ namespace Modbus
                                             byte[] offs = Utility.Convert.GetByte(offset);
                                             System.Buffer.BlockCopy(offs, 0, tx_data, 0, offs.Length);
                                             tx_data[4] = (byte)(((size_data - offset) < 210) ? (size_data - offset) : (210));
-                                            byte[] responce = SendRequestToPort_fun65WithOutMutex(ref SerialPortActive_, addrMb, MB_Functions.MB_USER_FUNCTION_65, 241, 5, tx_data);
+                                            byte[] responce = SendRequestToPort_fun65WithOutMutex(ref SerialPortActive_, addrMb, MB_Functions.MB_USER_FUNCTION_65, (ushort)mbuf65_SubfunctionCode.MBUF65_SC_READ_BUFFER, 5, tx_data);
 
                                             if ((responce == null) || (responce.Length <= 4)) return null;
                                             offset += responce.Length - 4;
@@ -535,7 +535,7 @@ namespace Modbus
 
 
                                         //завершить
-                                        SendRequestToPort_fun65WithOutMutex(ref SerialPortActive_, addrMb, MB_Functions.MB_USER_FUNCTION_65, 241, 0, null);
+                                        SendRequestToPort_fun65WithOutMutex(ref SerialPortActive_, addrMb, MB_Functions.MB_USER_FUNCTION_65, (ushort)mbuf65_SubfunctionCode.MBUF65_SC_READ_BUFFER, 0, null);
                                         return cat.ToArray();
                                     }
                                     break;
